@@ -101,13 +101,8 @@ namespace Eplan.EplAddin.Tests
         [Fact]
         public void PageAndCabinetFilterImportsTheMissingSchemesOnRetry()
         {
-            string schemes = Path.Combine(Path.GetDirectoryName(Host.Copy(File)), "schemes");
-            string shipped = Path.Combine(Path.GetDirectoryName(typeof(PrjStruct).Assembly.Location), "Schemes", "筛选器");
-            // The add-in builds the file names Windows-style (dir\筛选器\file); here that is one name.
-            Directory.CreateDirectory(schemes);
-            foreach (string f in Directory.GetFiles(shipped))
-                System.IO.File.Copy(f, schemes + "\\筛选器\\" + Path.GetFileName(f));
-            new Settings().SetStringSetting("USER.SYSTEM.Pathnames.Scheme", schemes, 0);
+            // The add-in builds the file names Windows-style (dir\筛选器\file)
+            new Settings().SetStringSetting("USER.SYSTEM.Pathnames.Scheme", Path.Combine(Path.GetDirectoryName(typeof(PrjStruct).Assembly.Location), "Schemes"), 0);
             List<string> offered = null;
 
             var run = Host.Action(File, "SelectPageandPanelToFilter", form =>

@@ -11,8 +11,14 @@ namespace Eplan.EplAddin.Tests
     /// <summary>The top-level actions of src/, CorrectDT, ContinuityTerminals and UpLevel, run from the start.</summary>
     public class TopLevelTests
     {
-        /// <summary>Mono keeps the backslashes of a Windows path: the file lands in the working folder under that name.</summary>
-        static string Landed(string windowsPath) => Path.Combine(System.Environment.CurrentDirectory, windowsPath);
+        /// <summary>Under Mono (MONO_IOMAP=all) a fixed Windows path of the add-in's lands below the working
+        /// folder; its folder is made, as it stands on the user's machine.</summary>
+        static string Landed(string windowsPath)
+        {
+            string path = Path.Combine(System.Environment.CurrentDirectory, windowsPath.Replace('\\', '/'));
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return path;
+        }
 
         [Fact]
         public void FindPartsWithOutLayoutListsPartsWithoutAMatchingConfigurationMacro()
@@ -101,8 +107,7 @@ namespace Eplan.EplAddin.Tests
             File.Delete(output);
             Host.Action("toplevel/terminals.xml", "TerminalXML");
 
-            XDocument written;
-            using (var stream = File.OpenRead(output)) written = XDocument.Load(stream);   // (a path with backslashes is no URI here)
+            var written = XDocument.Load(output);
             var device = written.Root.Elements("Device").Single();
             Assert.Equal("XT1", (string)device.Attribute("name"));
             Assert.Equal("端子排X2", (string)device.Attribute("desc"));
@@ -269,6 +274,13 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(0, world.Values[12], 6);     // the world offset stays (0, 160, 0)
             Assert.Equal(160, world.Values[13], 6);
             Assert.Equal("1 0 0 0 0 1 0 0 0 0 1 0 110 0 0 1", c.Matrix.Replace("-0", "0"));
+            // the written file holds the tree as the start reads it: C and D under A, at their world places (D at -20, 150)
+            Assert.Single(run.Objects("InstallationSpace"), e => (string)e.Attribute("id") == "S0");
+            var written = run.Objects("Placement3D").ToList();
+            Assert.Equal(new[] { "A:S0", "B:A", "C:A", "D:A" }, written.Select(e => e.Attribute("id").Value + ":" + e.Attribute("ParentId").Value));
+            Assert.Equal(new[] { "C", "D" }, written.Where(e => (string)e.Attribute("selected") == "1").Select(e => (string)e.Attribute("id")));
+            Assert.Equal("1 0 0 0 0 1 0 0 0 0 1 0 110 0 0 1", written[2].Attribute("Matrix").Value.Replace("-0", "0"));
+            Assert.Equal("1 0 0 0 0 1 0 0 0 0 1 0 100 20 0 1", written[3].Attribute("Matrix").Value.Replace("-0", "0"));
         }
 
         [Theory]
@@ -318,18 +330,22 @@ namespace Eplan.EplAddin.Tests
         }
 
         [Fact]
-        public void ContinuityTerminalsUsesAnEmptyTerminalDiagramPageOfThePanelFirst()
+        public void ContinuityTerminalsUsesAnEmptyTerminalDiagramPageOfThePanelFirstInItsOrientation()
         {
             string file = Host.Copy("toplevel/continuity.xml");
             var doc = XDocument.Load(file);
+            // a plot frame in portrait (12103 = 1): the spares go in a column
             doc.Root.Add(new XElement("Page", new XAttribute("id", "P2"), new XAttribute("PageType", "TerminalDiagram"),
-                new XElement("P", new XAttribute("name", "DESIGNATION_FULLPLANT_WITHPREFIX"), "=A1")));
+                new XElement("P", new XAttribute("name", "DESIGNATION_FULLPLANT_WITHPREFIX"), "=A1"),
+                new XElement("PlotFrame", new XElement("P", new XAttribute("id", "12103"), "1"))));
             doc.Save(file);
 
             var run = ContinuityTerminals(file);
 
             Assert.Single(run.Objects("Page"), p => (string)p.Attribute("PageType") == "TerminalDiagram");
-            Assert.Equal(2, run.ById("P2").Elements("Terminal").Count());
+            var spares = run.ById("P2").Elements("Terminal").OrderBy(t => Host.Prop(t, "20030")).ToList();
+            Assert.Equal(new[] { "32,268", "32,248" }, spares.Select(t => (string)t.Attribute("Location")));
+            Assert.Equal("1", Host.Prop(run.ById("P2").Element("PlotFrame"), "12103"));
             Assert.Contains("备用端子图", run.Prop("P2", "11011"));
         }
     }

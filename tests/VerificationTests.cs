@@ -9,9 +9,10 @@ namespace Eplan.EplAddin.Tests
     public class VerificationTests
     {
         /// <summary>The object names that the check with this message id reported, in order.</summary>
-        static string[] Reported(string project, int messageId)
+        static string[] Reported(string project, int messageId) => Reported(Host.Action("verification/" + project + ".xml", "check"), messageId);
+
+        static string[] Reported(Run run, int messageId)
         {
-            var run = Host.Action("verification/" + project + ".xml", "check");
             return run.Output.Split('\n').Select(l => l.TrimEnd('\r'))
                 .Where(l => l.StartsWith(messageId + " "))
                 .Select(l => l.Substring(l.LastIndexOf(": ") + 2)).ToArray();
@@ -65,19 +66,20 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(reported.Split('|'), Reported(project, messageId));
         }
 
+        /// <summary>The filter is set and checked in one session of the start, as in EPLAN.</summary>
         [Fact]
         public void SetLinkFilterExemptsMatchingLinksFromTheTextCheckUntilCleared()
         {
             string before = VerificationSettings.Default.LinkFilterWord;
             try
             {
-                var run = Host.Action("verification/LinkText.xml", "Action_SetLinkFilter", "/filter:KLP1;KLP3");
+                var run = Host.Action("verification/LinkText.xml", "Action_SetLinkFilter", "/filter:KLP1;KLP3", "check");
                 Assert.Equal(new[] { "设置压板铭牌文本校验筛选器成功!" }, run.Messages);
-                Assert.Empty(Reported("LinkText", 11));
+                Assert.Empty(Reported(run, 11));
 
-                run = Host.Action("verification/LinkText.xml", "Action_SetLinkFilter");
+                run = Host.Action("verification/LinkText.xml", "Action_SetLinkFilter", "check");
                 Assert.Equal(new[] { "清除压板铭牌文本校验筛选器成功!" }, run.Messages);
-                Assert.Equal(new[] { "=A1-1KLP1" }, Reported("LinkText", 11));
+                Assert.Equal(new[] { "=A1-1KLP1" }, Reported(run, 11));
             }
             finally
             {

@@ -1,6 +1,6 @@
 // Stand-in for the EPLAN API 3D layout space (Eplan.EplApi.DataModel.E3D): placements in a tree
 // under an installation space, each with its transformation relative to its parent. A 3D
-// placement belongs to the project that is open when it is made (read from the file or created).
+// placement belongs to the project whose file holds it.
 // File form: <InstallationSpace id=".."/>, <Placement3D id=".." ParentId=".." Matrix="16 numbers"/>.
 using System.Globalization;
 using System.Linq;
@@ -13,12 +13,6 @@ namespace Eplan.EplApi.DataModel.E3D
         Placement3D parent;
         string parentId;
         Matrix3D relative = Matrix3D.Identity;
-
-        public Placement3D()
-        {
-            project = Project.Current;
-            project?.placements3D.Add(this);
-        }
 
         public Placement3D Parent
         {

@@ -77,7 +77,11 @@ namespace Eplan.EplApi.DataModel
                 case Page pg:
                     pg.Opened = (string)e.Attribute("opened") == "1";
                     p.pages.Add(pg);
-                    foreach (var c in e.Elements().Where(c => c.Name.LocalName != "P")) ReadObject(c, p, pg, null, byId, pending);
+                    foreach (var c in e.Elements().Where(c => c.Name.LocalName != "P" && c.Name.LocalName != "PlotFrame")) ReadObject(c, p, pg, null, byId, pending);
+                    foreach (var c in e.Elements("PlotFrame")) ReadProps(pg.PlotFrame.Properties, c);
+                    break;
+                case E3D.Placement3D p3:
+                    p.placements3D.Add(p3);
                     break;
                 case Location loc:
                     p.locations.Add(loc);
@@ -248,6 +252,7 @@ namespace Eplan.EplApi.DataModel
                 if (l.ParentNode != null) e.Add(new XAttribute("parent", l.ParentNode.XmlId));
                 root.Add(e);
             }
+            foreach (var p3 in p.placements3D) root.Add(WriteObject(p3));
             foreach (var m in p.macros.Values) root.Add(m);
             foreach (var sym in p.symbols)
             {
@@ -324,6 +329,12 @@ namespace Eplan.EplApi.DataModel
             }
             if (o is Connection c && c.FunctionDefinition?.Name.Texts.Count > 0) e.Add(new XAttribute("definition", c.FunctionDefinition.Name.GetAsString()));
             if (o is Page pg && pg.Opened) e.Add(new XAttribute("opened", "1"));
+            if (o is Page framed && framed.PlotFrame.Properties.All.Any())
+            {
+                var frame = new XElement("PlotFrame");
+                WriteProps(frame, framed.PlotFrame.Properties);
+                e.Add(frame);
+            }
             WriteProps(e, PropsOf(o));
             return e;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the EPLAN API scheme settings (Eplan.EplApi.Base.SchemeSetting): a scheme is the
-// group of user settings <node>.<scheme>.*; ImportScheme reads a scheme file into them.
+// group of user settings <node>.<scheme>.*; ImportScheme reads a scheme file (a Windows path) into them.
 // Scheme file (plainest form): <Scheme><Setting name="Data.Value" index="0" value=""/></Scheme>.
 using System.Linq;
 using System.Xml.Linq;
@@ -18,7 +18,8 @@ namespace Eplan.EplApi.Base
         {
             var settings = new Settings();
             XDocument scheme;
-            using (var stream = System.IO.File.OpenRead(file)) scheme = XDocument.Load(stream);
+            // EPLAN reads a Windows path: '\' is a folder separator
+            using (var stream = System.IO.File.OpenRead(file.Replace('\\', System.IO.Path.DirectorySeparatorChar))) scheme = XDocument.Load(stream);
             foreach (XElement s in scheme.Root.Elements("Setting"))
             {
                 string key = node + "." + name + "." + (string)s.Attribute("name");

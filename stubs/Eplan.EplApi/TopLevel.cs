@@ -40,7 +40,8 @@ namespace Eplan.EplApi.DataModel
 
 namespace Eplan.EplApi.DataModel.MasterData
 {
-    /// <summary>The page's plot frame; its properties (e.g. 12103, orientation) are held in memory.</summary>
+    /// <summary>The page's plot frame; its properties (e.g. 12103, orientation) come from the page's
+    /// &lt;PlotFrame&gt; element in the project file.</summary>
     public partial class PlotFrame
     {
         public PropertyList Properties { get; } = new PropertyList();

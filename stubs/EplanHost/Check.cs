@@ -13,7 +13,7 @@ namespace EplanHost
         /// <summary>For each check: both OnRegister calls, OnStartInspection, Execute for every object
         /// its category filter admits (pages for page checks), OnEndInspection; then one line per
         /// message: message id, message text, object name.</summary>
-        public static int Check(Project project)
+        public static void Check(Project project)
         {
             foreach (Type t in AddIn.GetTypes().Where(t => typeof(Verification).IsAssignableFrom(t) && !t.IsAbstract).OrderBy(t => t.Name))
             {
@@ -39,7 +39,6 @@ namespace EplanHost
                 foreach (var o in project.messages.Skip(before).Select(m => m.GetObject1()))
                     Console.WriteLine(messageId + " " + check.GetMessageText() + ": " + NameOf(o));
             }
-            return 0;
         }
 
         static string NameOf(StorableObject o)

@@ -1,8 +1,10 @@
 // Stand-in for the EPLAN program (the start): does EPLAN's part for the add-in and no more.
-//   EplanHost.exe <project.xml> <ActionName> [/name:value ...]   (or: <project.xml> check, Check.cs)
+//   EplanHost.exe <project.xml> <ActionName> [/name:value ...] [<ActionName> [/name:value ...] ...]
+//   (an action may be "check", Check.cs)
 // Loads the add-in, offers it registration (the licence stand-in refuses), registers its actions
-// by their OnRegister names, opens the project, runs the action with the /name:value pairs, keeps
-// running while a modeless form is open, and writes the project to <project>.out.xml.
+// by their OnRegister names, opens the project, runs the actions in order, each with the
+// /name:value pairs after it, keeps running while a modeless form is open, and writes the project
+// to <project>.out.xml.
 using System;
 using System.IO;
 using System.Linq;
@@ -35,7 +37,7 @@ namespace EplanHost
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: EplanHost.exe <project.xml> <ActionName> [/name:value ...]");
+                Console.WriteLine("usage: EplanHost.exe <project.xml> <ActionName> [/name:value ...] [<ActionName> [/name:value ...] ...]");
                 return 2;
             }
             Register();
@@ -43,20 +45,30 @@ namespace EplanHost
             // EPLAN's scripts folder: where the add-in ships its data files, unless the project maps it.
             if (!Eplan.EplApi.Base.PathMap.Variables.ContainsKey("MD_SCRIPTS"))
                 Eplan.EplApi.Base.PathMap.Variables["MD_SCRIPTS"] = Path.Combine(Path.GetDirectoryName(AddIn.Location), "Scripts");
-            if (args[1] == "check") return Check(project);
-            var ctx = new ActionCallingContext();
-            foreach (string a in args.Skip(2))
+            // the actions in order, in one session, each with the /name:value pairs that follow it
+            for (int i = 1; i < args.Length; i++)
             {
-                int colon = a.IndexOf(':');
-                if (a.StartsWith("/") && colon > 1) ctx.AddParameter(a.Substring(1, colon - 1), a.Substring(colon + 1));
-            }
-            FeedPoints(ctx);
-            bool result = new CommandLineInterpreter().Execute(args[1], ctx);
-            Console.WriteLine(args[1] + " -> " + result);
-            while (Application.OpenForms.Count > 0)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                string action = args[i];
+                var ctx = new ActionCallingContext();
+                for (; i + 1 < args.Length && args[i + 1].StartsWith("/"); i++)
+                {
+                    string a = args[i + 1];
+                    int colon = a.IndexOf(':');
+                    if (colon > 1) ctx.AddParameter(a.Substring(1, colon - 1), a.Substring(colon + 1));
+                }
+                if (action == "check")
+                {
+                    Check(project);
+                    continue;
+                }
+                FeedPoints(ctx);
+                bool result = new CommandLineInterpreter().Execute(action, ctx);
+                Console.WriteLine(action + " -> " + result);
+                while (Application.OpenForms.Count > 0)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
             }
             string output = Path.ChangeExtension(args[0], null) + ".out.xml";
             ProjectFile.Save(project, output);
