@@ -71,6 +71,20 @@ namespace Eplan.EplAddin.Tests
             var sfp = Page(run, "=K1/2").Element("ReportBlockReference");
             Assert.Equal("Report_connectioncomponent 20,280", (string)sfp.Attribute("Type") + " " + (string)sfp.Attribute("Location"));
             Assert.Contains("|=K1-X1:1;|", (string)sfp.Attribute("FilterSchemaData"));
+
+            // two cabinets in one run: =PB's reports start where its own old ones were, else at
+            // the template's page 09, not where =PA's were
+            run = Host.Action("report/two.xml", "CreatReport", OnForm(p =>
+            {
+                Box(p, "cb_Overview").Checked = Box(p, "cb_LabelList").Checked = Box(p, "cb_SFPList").Checked = false;
+                Click(p, "btn_OK");
+            }));
+            Assert.Equal(new[] { "报表生成成功" }, run.Messages);
+            Assert.Equal(new[] {
+                "TableOfContents 3 F01_001: =PA/1",
+                "PartsSumList 6 F03_001: =PA-K1",
+                "TableOfContents 09 F01_001: =PB/1",
+                "PartsSumList 4 F03_001: =PB-K1" }, ReportPages(run));
         });
 
         [Fact]

@@ -57,18 +57,21 @@ namespace Eplan.EplAddin.Tests
         {
             string[] unplaced = null;
             List<string[]> rails = null;
-            bool right = false;
+            bool right = false, buttonsWhole = false;
             var run = WithCabinet(f =>
             {
                 unplaced = Names(f.lst_NotPlacedDevices);
                 rails = Rails(f).Select(r => new[] { r.chk_railName.Text }.Concat(Names(r.lst)).ToArray()).ToList();
                 right = Rails(f)[1].rail.IsRightTerminal;
+                buttonsWhole = new[] { "btn_AddRail", "btn_DeleteRail", "btn_PlaceOnPage", "btn_AutoDraw" }
+                    .Select(n => Host.Find<Button>(f, n)).All(b => b.Parent.ClientRectangle.Contains(b.Bounds));
             });
 
             Assert.Equal(new[] { "X2(1)" }, unplaced);
             Assert.Equal(new[] { "01", "X1(1-10)" }, rails[0]);   // terminals by number: 1, 2, 10
             Assert.Equal(new[] { "02", "X3(1)" }, rails[1]);
             Assert.True(right);
+            Assert.True(buttonsWhole);   // the rail buttons lie whole in their panel at the size the form opens
             Assert.Equal(3, run.Objects("TerminalStrip").Count());   // reading makes no new strips
         }
 
@@ -186,8 +189,11 @@ namespace Eplan.EplAddin.Tests
                     Click(f, "btn_AutoDraw");
                 });
 
+                TerminalPropertySettings.Default.Reload();   // as the next session reads them
                 Assert.False(TerminalPropertySettings.Default.FunctionalTextIsShow);
                 Assert.Equal(12.0, TerminalPropertySettings.Default.TerminalNumWidth);
+                Assert.Equal(";", TerminalPropertySettings.Default.SperateString);
+                Assert.Equal("至：", TerminalPropertySettings.Default.TargetPanelNameTextPrefix);
                 var texts = DrawnTexts(run).ToList();
                 Assert.DoesNotContain("功能文本", texts);
                 Assert.DoesNotContain("电源L", texts);

@@ -184,7 +184,7 @@ namespace Eplan.EplAddin.Tests
         {
             var run = Host.Action(Host.WithSelected("toplevel/distance.xml", "T0", "T3"), "ModifyFunctionDistance");
 
-            Assert.Contains("16mm", run.Messages.Single());
+            Assert.Equal("请选择多组间距为16mm的符号", run.Messages.Single());
             Assert.Equal("0,152", (string)run.ById("T3").Attribute("Location"));
         }
 
@@ -209,7 +209,7 @@ namespace Eplan.EplAddin.Tests
             var run = Host.Action("toplevel/pagename.xml", "PageNameNum", parameters);
 
             Assert.Equal(new[] { first, second, third }, new[] { "P1", "P2", "P3" }.Select(id => run.Prop(id, "PAGE_DESCRIPTION").Replace("zh_CN@", "").TrimEnd(';')));
-            Assert.Single(run.Messages);
+            Assert.Equal("相同页描述编号成功！", run.Messages.Single());
         }
 
         [Fact]
@@ -228,7 +228,7 @@ namespace Eplan.EplAddin.Tests
 
             Assert.Equal("3", (string)run.ById("T1").Attribute("Height"));
             Assert.All(new[] { "T2", "T3", "T4" }, id => Assert.Null(run.ById(id).Attribute("Height")));
-            Assert.Single(run.Messages);
+            Assert.Equal("修改竖排注释字号成功", run.Messages.Single());
         }
 
         [Fact]

@@ -8,7 +8,7 @@ namespace Eplan.EplAddin.Language
 {
     /// <summary>
     /// UI texts. The keys are the Chinese texts; other languages come from UILanguage.xml beside the
-    /// add-in. A key with no entry shows the key itself.
+    /// add-in. A key with no entry shows the key itself, without its prefix (prefix.key).
     /// </summary>
     public class UILanguage
     {
@@ -49,7 +49,7 @@ namespace Eplan.EplAddin.Language
                 {
                     return text;
                 }
-                return key;
+                return key.Substring(key.IndexOf('.') + 1);
             }
         }
 
@@ -93,8 +93,7 @@ namespace Eplan.EplAddin.Language
         {
             get
             {
-                string text = language[area, prefix == "" ? key : prefix + "." + key];
-                return text == prefix + "." + key ? key : text;
+                return language[area, prefix == "" ? key : prefix + "." + key];
             }
         }
     }

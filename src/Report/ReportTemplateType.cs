@@ -39,7 +39,7 @@ namespace Eplan.EplAddin.Addin1.Report
         public DocumentTypeManager.DocumentType ReportType { get; private set; }
 
         /// <summary>
-        /// 报表起始页，由删除的旧报表得到；为空时用模板的起始页
+        /// 报表起始页，由本屏柜删除的旧报表得到，只用于本屏柜；为空时用模板的起始页
         /// </summary>
         public string StartPage { get; set; }
 
@@ -52,11 +52,15 @@ namespace Eplan.EplAddin.Addin1.Report
         {
             for (int i = 0; i < templates.Count; i++)
             {
-                // The removed report's start page is where the first template begins again.
+                string templateStartPage = templates[i].StartPage;
+                // The removed report's start page is where the first template begins again, for
+                // this cabinet only: the template keeps its own start page for the next one.
                 if (i == 0 && !string.IsNullOrEmpty(StartPage))
                     templates[i].StartPage = StartPage;
                 templates[i].CreatReport(panel, DefaultFormName);
+                templates[i].StartPage = templateStartPage;
             }
+            StartPage = null;
         }
     }
 }

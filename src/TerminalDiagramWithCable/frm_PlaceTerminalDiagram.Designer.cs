@@ -140,6 +140,7 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
             // splitContainer2
             // 
             this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer2.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
             this.splitContainer2.Name = "splitContainer2";
             this.splitContainer2.Orientation = System.Windows.Forms.Orientation.Horizontal;
             // 
@@ -163,7 +164,7 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
             this.btn_AddRail.Location = new System.Drawing.Point(24, 8);
             this.btn_AddRail.Margin = new System.Windows.Forms.Padding(6);
             this.btn_AddRail.Name = "btn_AddRail";
-            this.btn_AddRail.Size = new System.Drawing.Size(176, 48);
+            this.btn_AddRail.Size = new System.Drawing.Size(112, 48);
             this.btn_AddRail.TabIndex = 25;
             this.btn_AddRail.Text = "增加导轨";
             this.btn_AddRail.UseVisualStyleBackColor = true;
@@ -172,10 +173,10 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
             // btn_DeleteRail
             // 
             this.btn_DeleteRail.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.btn_DeleteRail.Location = new System.Drawing.Point(212, 8);
+            this.btn_DeleteRail.Location = new System.Drawing.Point(144, 8);
             this.btn_DeleteRail.Margin = new System.Windows.Forms.Padding(6);
             this.btn_DeleteRail.Name = "btn_DeleteRail";
-            this.btn_DeleteRail.Size = new System.Drawing.Size(236, 48);
+            this.btn_DeleteRail.Size = new System.Drawing.Size(184, 48);
             this.btn_DeleteRail.TabIndex = 26;
             this.btn_DeleteRail.Text = "删除未勾选导轨";
             this.btn_DeleteRail.UseVisualStyleBackColor = true;
@@ -184,10 +185,10 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
             // btn_PlaceOnPage
             // 
             this.btn_PlaceOnPage.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.btn_PlaceOnPage.Location = new System.Drawing.Point(700, 8);
+            this.btn_PlaceOnPage.Location = new System.Drawing.Point(336, 8);
             this.btn_PlaceOnPage.Margin = new System.Windows.Forms.Padding(6);
             this.btn_PlaceOnPage.Name = "btn_PlaceOnPage";
-            this.btn_PlaceOnPage.Size = new System.Drawing.Size(176, 48);
+            this.btn_PlaceOnPage.Size = new System.Drawing.Size(112, 48);
             this.btn_PlaceOnPage.TabIndex = 27;
             this.btn_PlaceOnPage.Text = "放置到页";
             this.btn_PlaceOnPage.UseVisualStyleBackColor = true;
@@ -196,10 +197,10 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
             // btn_AutoDraw
             // 
             this.btn_AutoDraw.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.btn_AutoDraw.Location = new System.Drawing.Point(888, 8);
+            this.btn_AutoDraw.Location = new System.Drawing.Point(456, 8);
             this.btn_AutoDraw.Margin = new System.Windows.Forms.Padding(6);
             this.btn_AutoDraw.Name = "btn_AutoDraw";
-            this.btn_AutoDraw.Size = new System.Drawing.Size(236, 48);
+            this.btn_AutoDraw.Size = new System.Drawing.Size(184, 48);
             this.btn_AutoDraw.TabIndex = 28;
             this.btn_AutoDraw.Text = "生成端子排图页";
             this.btn_AutoDraw.UseVisualStyleBackColor = true;

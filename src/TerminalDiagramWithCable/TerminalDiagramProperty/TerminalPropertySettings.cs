@@ -9,6 +9,13 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable.TerminalDiagramProperty
     {
         public static TerminalPropertySettings Default { get; } = (TerminalPropertySettings)Synchronized(new TerminalPropertySettings());
 
+        /// <summary>Mono's Save writes a setting never set as empty (its default included): every value is set first.</summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties) this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool IsDiagramHorizontal { get => (bool)this[nameof(IsDiagramHorizontal)]; set => this[nameof(IsDiagramHorizontal)] = value; }
 
