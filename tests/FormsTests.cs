@@ -62,7 +62,9 @@ namespace Eplan.EplAddin.Tests
             Host.Action(File, "工程检查");
 
             Assert.Contains("Verification_FunctionNotPlaced|未放置的功能|=A1-K9", rows);
-            Assert.DoesNotContain(rows, r => r.StartsWith("Verification_FunctionNotPlaced|") && !r.EndsWith("=A1-K9"));
+            // the check run lists the same messages: the function template T1 is not among the project's functions
+            var check = Host.Action(File, "check").Output.Split('\n').Where(l => l.Length > 0 && char.IsDigit(l[0])).Select(l => l.Substring(l.IndexOf(' ') + 1).TrimEnd('\r'));
+            Assert.Equal(check, rows.Select(r => r.Substring(r.IndexOf('|') + 1).Replace("|", ": ")));
         }
 
         [Fact]

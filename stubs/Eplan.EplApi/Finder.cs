@@ -34,7 +34,7 @@ namespace Eplan.EplApi.DataModel
         readonly Project project;
         public DMObjectsFinder(Project project) { this.project = project; }
 
-        IEnumerable<Function> Functions(FunctionsFilter filter) => project.AllFunctions.Where(f => filter == null || filter.Admits(f));
+        IEnumerable<Function> Functions(FunctionsFilter filter) => project.AllFunctions.Where(f => f.TemplateOf == null && (filter == null || filter.Admits(f)));
 
         public Function[] GetFunctions(FunctionsFilter filter) => Functions(filter).ToArray();
         public Function[] GetFunctions(FunctionsFilter filter, bool includeUnplaced) => Functions(filter).Where(f => includeUnplaced || f.Page != null).ToArray();
