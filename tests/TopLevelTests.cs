@@ -195,10 +195,12 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal("历史A", Host.Prop(run.ById("F1").Element("ArticleReference"), "EPLAN.PartRef.UserSupplementaryField15"));
             Assert.Equal("保留", Host.Prop(run.ById("F2").Element("ArticleReference"), "EPLAN.PartRef.UserSupplementaryField15"));
 
+            // the update shows the part's data again (the reference's own description goes) but keeps 22007 and the fields
             run = Host.Action("toplevel/partref.xml", "test");
             var reference = run.ById("F1").Element("ArticleReference");
             Assert.Equal("COM", Host.Prop(reference, "22007"));
-            Assert.Equal("备注3", Host.Prop(reference, "EPLAN.PartRef.UserSupplementaryField3"));
+            Assert.Equal(new[] { "备注1", "备注7", "备注20" }, new[] { 1, 7, 20 }.Select(i => Host.Prop(reference, "EPLAN.PartRef.UserSupplementaryField" + i)));
+            Assert.Equal("zh_CN@继电器;", run.Model.Pages[0].Functions.Single(f => f.Name == "=A1-K1").ArticleReferences[0].Properties.ARTICLE_DESCR1.ToString());
         }
 
         [Theory]

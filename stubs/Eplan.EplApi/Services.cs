@@ -28,11 +28,11 @@ namespace Eplan.EplApi.HEServices
         public void Dispose() { }
     }
 
-    /// <summary>EPLAN would refresh the device from the parts database; the stand-in keeps the device
-    /// as it is, which leaves the project consistent.</summary>
+    /// <summary>Refreshes the device from the parts database: its article references whose part the
+    /// database holds drop the values they hold of their own and show their part's data again.</summary>
     public partial class DeviceService
     {
-        public void UpdateDevice(Function function) { }
+        public void UpdateDevice(Function function) { foreach (var a in function.ArticleReferences.Where(a => a.Article != null)) a.Properties.Values.Clear(); }
     }
 }
 
