@@ -51,6 +51,9 @@ namespace Eplan.EplAddin.Tests
                 Assert.Equal(30, arcs.Count);
                 Assert.All(arcs, a => Assert.Equal("4", (string)a.Attribute("Radius")));   // CloudRadius 2 x page scale 2
                 Assert.All(arcs, a => Assert.Equal(CloudLayer(run), (string)a.Attribute("layer")));
+                // the angles as drawn, in degrees (what the DXF export writes): corners of three quarters, sides of halves facing out
+                Assert.Equal(new[] { "90-0", "180-0", "180-90", "270-90", "270-180", "0-180", "0-270", "90-270" },
+                    clouds[0].Elements("Arc").Select(a => Math.Round((double?)a.Attribute("StartAngle") ?? 0) + "-" + Math.Round((double?)a.Attribute("EndAngle") ?? 0)).Distinct());
             });
         }
 

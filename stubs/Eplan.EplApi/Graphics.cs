@@ -31,11 +31,13 @@ namespace Eplan.EplApi.DataModel.Graphics
         public double Height { get => 2 * SecondRadius; set => SecondRadius = value / 2; }
         public void Create(Page page) { page.Place(this); }
         public void SetCircle(PointD center, double radius) { Kind = Enums.Type.Circle; Location = center; Radius = FirstRadius = SecondRadius = radius; }
-        public void SetArc(PointD center, double radius, double startAngle, double endAngle, bool radians)
+        /// <summary>The angles in radians, as EPLAN's; the arc holds degrees, as arcs read from the file
+        /// do. The flag does not change the angles' unit (the stand-in does not read it).</summary>
+        public void SetArc(PointD center, double radius, double startAngle, double endAngle, bool flag)
         {
             Kind = Enums.Type.Arc; Location = center; Radius = FirstRadius = SecondRadius = radius;
-            StartAngle = radians ? startAngle * 180 / Math.PI : startAngle;
-            EndAngle = radians ? endAngle * 180 / Math.PI : endAngle;
+            StartAngle = startAngle * 180 / Math.PI;
+            EndAngle = endAngle * 180 / Math.PI;
         }
         public override PointD[] GetBoundingBox() => new[] { new PointD(location.X - FirstRadius, location.Y - SecondRadius), new PointD(location.X + FirstRadius, location.Y + SecondRadius) };
     }
