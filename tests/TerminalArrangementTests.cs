@@ -43,6 +43,20 @@ namespace Eplan.EplAddin.Tests
         static string[] Saved(Run run, string arrange, string side, int arrangeIndex = 0, int sideIndex = 0) =>
             new[] { "X1", "X2" }.SelectMany(s => new[] { run.Prop(s, arrange, arrangeIndex), run.Prop(s, side, sideIndex) }).ToArray();
 
+        /// <summary>Starts the action again on the file that the run on this copy wrote and saves: the
+        /// unplaced, left, right and cross lists it shows, then the strip symbols before and after.</summary>
+        static string[] Reopen(string file, string action, Run run)
+        {
+            string[] lists = null;
+            var again = Arrange(System.IO.Path.ChangeExtension(file, null) + ".out.xml", action, f =>
+            {
+                lists = new[] { "lb_NotPlacedTerminalstrip", "lb_LeftTerminalstrip", "lb_RightTerminalstrip", "lb_CrossTerminalstrip1" }.Select(n => string.Join(",", Texts(List(f, n)))).ToArray();
+                Press(f, "btn_Save");
+            });
+            Func<Run, string> symbols = r => string.Join(" ", StripSymbols(r, "LAY").Select(e => (string)e.Attribute("Name") + "@" + (string)e.Attribute("Location")));
+            return lists.Concat(new[] { symbols(run), symbols(again) }).ToArray();
+        }
+
         [Fact]
         public void OldVariantLoadsTheCabinetAndSavesTheRailsOrder()
         {
@@ -113,7 +127,8 @@ namespace Eplan.EplAddin.Tests
         {
             string[] cabinets = null, unplaced = null, right = null;
             int selected = -1;
-            var run = Arrange("terminals/domestic.xml", "端子排列_国内", f =>
+            string file = Host.Copy("terminals/domestic.xml");
+            var run = Arrange(file, "端子排列_国内", f =>
             {
                 cabinets = Texts(Host.Find<ComboBox>(f, "CB_PanelList"));
                 selected = Host.Find<ComboBox>(f, "CB_PanelList").SelectedIndex;
@@ -130,13 +145,18 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(new[] { "X2(1~1)" }, right);
             Assert.Equal(2, StripSymbols(run, "LAY").Count);
             Assert.Equal(new[] { "0", "Cross1", "1", "Right" }, Saved(run, "FUNC_CUSTOM_SUPPLEMENTARYFIELD01", "FUNC_CUSTOM_SUPPLEMENTARYFIELD02"));
+            // started again on the written file, the strips stand on their rails and saving again gives the same symbols
+            var reopened = Reopen(file, "端子排列_国内", run);
+            Assert.Equal(new[] { "", "", "X2(1~1)", "X1(1~2)" }, reopened.Take(4));
+            Assert.Equal(reopened[4], reopened[5]);
         }
 
         [Fact]
         public void OverseasVariantReadsFunctionalAssignmentAndPlantAndPlacesAStripOnTheRight()
         {
             string[] cabinets = null, unplaced = null, cross = null;
-            var run = Arrange("terminals/overseas.xml", "端子排列_海外", f =>
+            string file = Host.Copy("terminals/overseas.xml");
+            var run = Arrange(file, "端子排列_海外", f =>
             {
                 cabinets = Texts(Host.Find<ComboBox>(f, "CB_PanelList"));
                 unplaced = Texts(List(f, "lb_NotPlacedTerminalstrip"));
@@ -151,6 +171,9 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(new[] { "X2(1~1)" }, cross);
             Assert.Equal(2, StripSymbols(run, "LAY").Count);
             Assert.Equal(new[] { "0", "Right", "1", "Cross1" }, Saved(run, "20901", "20901", 21, 20));
+            var reopened = Reopen(file, "端子排列_海外", run);
+            Assert.Equal(new[] { "", "", "X1(1~2)", "X2(1~1)" }, reopened.Take(4));
+            Assert.Equal(reopened[4], reopened[5]);
         }
     }
 }

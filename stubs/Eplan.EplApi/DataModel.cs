@@ -258,11 +258,19 @@ namespace Eplan.EplApi.DataModel
         public FunctionPropertyList Properties { get; private set; }
 
         public string Name { get => Properties.FUNC_FULLNAME.ToString(); set => Properties.FUNC_FULLNAME = value; }
+        /// <summary>The parts of the device tag (structure, prefix, code, counter, suffix, nested parts, and
+        /// the forms of the tag held as properties), not a terminal's designation nor other properties.
+        /// The stand-in holds names whole, so the parts carry the device tag (the name without
+        /// ":designation") as FUNC_FULLNAME: a function given them is named after that device and its
+        /// own designation.</summary>
         public FunctionBasePropertyList NameParts
         {
-            get { var l = new FunctionBasePropertyList(); l.CopyFrom(Properties.Values); return l; }
-            set { if (value != null) Properties.CopyFrom(value.Values); }
+            get { var l = new FunctionBasePropertyList(); l.CopyFrom(Properties.Values.Where(kv => IsNamePart(kv.Key)).ToDictionary(kv => kv.Key, kv => kv.Value)); l.FUNC_FULLNAME = Name.Split(':')[0]; return l; }
+            set { if (value != null) { Properties.CopyFrom(value.Values); Rename(); } }
         }
+        static bool IsNamePart(string key) => key.StartsWith("DESIGNATION_") || key.Contains("DEVICETAG") || key.StartsWith("FUNC_NESTED") || new[] { "FUNC_PREFIX", "FUNC_CODE", "FUNC_COUNTER", "FUNC_SUFFIX" }.Contains(key);
+        /// <summary>Names the function after its device tag and its terminal or pin designation (20030).</summary>
+        internal void Rename() { string d = Properties.FUNC_PINORTERMINALNUMBER; Name = Name.Split(':')[0] + (string.IsNullOrEmpty(d) ? "" : ":" + d); }
         protected override void CloneInto()
         {
             base.CloneInto();

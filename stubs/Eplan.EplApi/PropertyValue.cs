@@ -131,9 +131,15 @@ namespace Eplan.EplApi.DataModel
     [AttributeUsage(AttributeTargets.Property)]
     internal sealed class IdAttribute : Attribute { public readonly int Id; public IdAttribute(int id) { Id = id; } }
 
-    /// <summary>A placed function's INSTANCE_XCOORD/YCOORD are its location.</summary>
+    /// <summary>A placed function's INSTANCE_XCOORD/YCOORD are its location; its name is its device
+    /// tag followed by its terminal or pin designation.</summary>
     public partial class FunctionPropertyList : FunctionBasePropertyList
     {
+        public new PropertyValue FUNC_PINORTERMINALNUMBER
+        {
+            get => base.FUNC_PINORTERMINALNUMBER;
+            set { base.FUNC_PINORTERMINALNUMBER = value; (Parent as FunctionBase)?.Rename(); }
+        }
         internal override PropertyValue Get(string key, int index)
         {
             if (Parent is Placement p && p.Page != null && (key == "INSTANCE_XCOORD" || key == "INSTANCE_YCOORD"))
