@@ -354,6 +354,10 @@ namespace Eplan.EplAddin.Tests
         {
             string file = Host.Edited("toplevel/continuity.xml", doc =>
             {
+                // a page holding only a text is not a spare page
+                doc.Root.Add(new XElement("Page", new XAttribute("id", "P3"), new XAttribute("PageType", "TerminalDiagram"),
+                    new XElement("P", new XAttribute("name", "DESIGNATION_FULLPLANT_WITHPREFIX"), "=A1"),
+                    new XElement("Text", new XAttribute("id", "N1"), new XAttribute("Location", "5,5"))));
                 // a plot frame in portrait (12103 = 1): the spares go in a column
                 doc.Root.Add(new XElement("Page", new XAttribute("id", "P2"), new XAttribute("PageType", "TerminalDiagram"),
                     new XElement("P", new XAttribute("name", "DESIGNATION_FULLPLANT_WITHPREFIX"), "=A1"),
@@ -364,7 +368,8 @@ namespace Eplan.EplAddin.Tests
 
             var run = ContinuityTerminals(file);
 
-            Assert.Single(run.Objects("Page"), p => (string)p.Attribute("PageType") == "TerminalDiagram");
+            Assert.Equal(2, run.Objects("Page").Count(p => (string)p.Attribute("PageType") == "TerminalDiagram"));
+            Assert.Equal(new[] { "N1" }, run.ById("P3").Elements().Where(e => e.Name != "P").Select(e => (string)e.Attribute("id")));
             var spares = run.ById("P2").Elements("Terminal").OrderBy(t => (string)t.Attribute("Name"));
             Assert.Equal(new[] { "=A1-X1:2 32,268 ", "=A1-X1:4 32,248 -X1", "=A1-X1:5 32,228 -X1", "=A1-X2:1 52,268 ", "=A1-X2:3 52,248 " },
                 spares.Select(t => $"{t.Attribute("Name")?.Value} {t.Attribute("Location")?.Value} {Host.Prop(t, "FUNC_VISIBLENAME")}"));

@@ -145,7 +145,7 @@ namespace Eplan.EplAddin.Addin1.AddContinuityTerminals
                 }
                 else
                 {
-                    if (item.Functions.All(t => t is Terminal && t.Category == Function.Enums.Category.TerminalFunction))
+                    if (item.Functions.Any() && item.Functions.All(t => t is Terminal && t.Category == Function.Enums.Category.TerminalFunction))
                     {
                         SpareTerminalPages.Add(item);
                     }
