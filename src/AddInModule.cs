@@ -255,11 +255,10 @@ UseHelpDs, num2++, false, false);
 UseHelpDs, num2++, false, false);
             areaMenu.SetPrefix("页");
 
-            // The action name is a localised lookup here as well, while the context entry below
-            // uses the literal string. The two only reach the same action when the translation
-            // equals that literal.
+            // The action name is the literal string here, as in the context entry below, so both
+            // reach the same action in every language.
             uint Pagetoxy = menu1.AddPopupMenuItem(areaMenu["页"], areaMenu["手动页排序"],
-    areaMenu["页码自定义排序"], areaMenu["页码自定义排序"], uiMainMenu, nStationNum++, false, false);
+    "页码自定义排序", areaMenu["页码自定义排序"], uiMainMenu, nStationNum++, false, false);
             cm1.AddMenuItem(cmlPageTree, areaMenu["手动页排序"],
     "页码自定义排序", false, false);
             menu1.AddMenuItem(areaMenu["图纸页描述编号"], "PageNameNum", areaMenu["相同页描述的图纸进行编号"],
