@@ -21,7 +21,7 @@ namespace Eplan.EplAddin.Addin1.CloudLine
             // With no pages selected, nothing is deleted and the user is asked to select pages.
             if (pages.Any())
             {
-                using (UndoManager UM = new UndoManager().CreateUndoStep())
+                using (UndoStep UM = new UndoManager().CreateUndoStep())
                 {
         // 获取图纸上的所有图形对象     
                     foreach (Page page in pages) {

@@ -22,7 +22,7 @@ namespace Eplan.EplAddin.Addin1.ProPanel
 
             // All selected placements are moved in one undo step, so a single undo restores them
             // together.
-            using (UndoManager UM = new UndoManager().CreateUndoStep())
+            using (UndoStep UM = new UndoManager().CreateUndoStep())
             {
                 //获取运动前的世界坐标
                 foreach (Placement3D v in pISel)

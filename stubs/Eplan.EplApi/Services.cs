@@ -24,7 +24,12 @@ namespace Eplan.EplApi.HEServices
     public partial class UndoManager : IDisposable
     {
         public UndoManager() { }
-        public UndoManager CreateUndoStep() => new UndoManager();
+        public UndoStep CreateUndoStep() => new UndoStep();
+        public void Dispose() { }
+    }
+
+    public class UndoStep : IDisposable
+    {
         public void Dispose() { }
     }
 
