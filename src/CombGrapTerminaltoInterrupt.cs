@@ -17,8 +17,8 @@ namespace Eplan.EplAddin.Addin1
     using Eplan.EplApi.DataModel.Graphics;
 
     /// <summary>
-    /// Swaps graphical terminals and interruption points both ways on the page of the first
-    /// selected item; which way is picked by the "Param1" action parameter.
+    /// Swaps graphical terminals and interruption points both ways; which way is picked by
+    /// the "Param1" action parameter.
     /// </summary>
     public class 中断点端子转换 : IEplAction
     {
@@ -54,9 +54,6 @@ namespace Eplan.EplAddin.Addin1
             }
             else
             {
-                // Every new interruption point goes on the page of the first terminal, so a
-                // selection spread over pages is gathered onto that one page.
-                Page SetPage = Terminals.First().Page;
                 SymbolLibrary myLibrary = new SymbolLibrary(project, "SPECIAL");
                 Symbol mySymbol = new Symbol(myLibrary, "BP");
                 NameService myNameService = new NameService();
@@ -64,7 +61,7 @@ namespace Eplan.EplAddin.Addin1
                 // Variant, location and name are captured first because the terminals are removed
                 // afterwards; the query is lazy, so it has to be consumed before the removal loop
                 // runs.
-                var varientList = Terminals.Select(i => new { VariantNr = i.SymbolVariant.VariantNr, Location = i.Location, VisibleName = i.VisibleName });
+                var varientList = Terminals.Select(i => new { VariantNr = i.SymbolVariant.VariantNr, Location = i.Location, VisibleName = i.VisibleName, Page = i.Page });
                 foreach (var oVar in varientList)
                 {
                     SymbolVariant mySymbolVariant = new SymbolVariant();
@@ -73,12 +70,12 @@ namespace Eplan.EplAddin.Addin1
 
                     mySymbolVariant.Initialize(mySymbol, ChangeTerminalVariant(oVar.VariantNr));
                     SymbolVariant varint = new SymbolVariant();
-                    myInterrupt.Create(SetPage, mySymbolVariant);
+                    myInterrupt.Create(oVar.Page, mySymbolVariant);
                     myInterrupt.VisibleName = oVar.VisibleName;
                     myInterrupt.Location = oVar.Location;
                     // AdjustFullName runs after name and location are set so the full name
                     // reflects the new position.
-                    myNameService.AdjustFullName(SetPage, myInterrupt);
+                    myNameService.AdjustFullName(oVar.Page, myInterrupt);
                 }
                 // Originals are removed only once every replacement exists; an exception partway
                 // through leaves both kinds on the page.
@@ -134,14 +131,11 @@ namespace Eplan.EplAddin.Addin1
             }
             else
             {
-                // As with the reverse direction, every terminal is created on the page of the
-                // first selected interruption point.
-                Page SetPage = MyTer.First().Page;
                 SymbolLibrary myLibrary = new SymbolLibrary(project, "NR常用符号库");
                 Symbol mySymbol = new Symbol(myLibrary, "X2");
                 NameService myNameService = new NameService();
 
-                var varientList = MyTer.Select(i => new { VariantNr = i.SymbolVariant.VariantNr, Location = i.Location, VisibleName = i.VisibleName });
+                var varientList = MyTer.Select(i => new { VariantNr = i.SymbolVariant.VariantNr, Location = i.Location, VisibleName = i.VisibleName, Page = i.Page });
                 foreach (var oVar in varientList)
                 {
                     SymbolVariant mySymbolVariant = new SymbolVariant();
@@ -149,13 +143,13 @@ namespace Eplan.EplAddin.Addin1
 
                     mySymbolVariant.Initialize(mySymbol, ChangeInterruptionVariant(oVar.VariantNr));
                     SymbolVariant varint = new SymbolVariant();
-                    myTer.Create(SetPage, mySymbolVariant);
+                    myTer.Create(oVar.Page, mySymbolVariant);
                     myTer.VisibleName = oVar.VisibleName;
                     myTer.Location = oVar.Location;
                     // The placement type is set before AdjustFullName, matching the order the
                     // naming step depends on.
                     myTer.ManualPlacementType = DocumentTypeManager.DocumentType.Overview;
-                    myNameService.AdjustFullName(SetPage, myTer);
+                    myNameService.AdjustFullName(oVar.Page, myTer);
                 }
                 foreach (InterruptionPoint onTer in MyTer)
                 {

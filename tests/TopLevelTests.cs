@@ -145,6 +145,20 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal("1", (string)terminal.Attribute("variant"));
             Assert.Equal("Overview", (string)terminal.Attribute("ManualPlacementType"));
             Assert.Equal("=A1-W1", Host.Prop(terminal, "FUNC_FULLNAME"));
+
+            // a selection on two pages: each replacement stays on the page of the object it replaces
+            string twoPages = Host.Edited("toplevel/interrupt.xml", doc =>
+            {
+                var copy = new XElement(doc.Root.Element("Page"));
+                copy.SetAttributeValue("id", "P2");
+                copy.SetAttributeValue("Name", "=A1/2");
+                foreach (var e in copy.Elements()) e.SetAttributeValue("id", (string)e.Attribute("id") + "b");
+                doc.Root.Add(copy);
+            });
+            foreach (var page in Host.Action(twoPages, "中断点端子转换", "/Param1:TerminaltoInterrupt").Objects("Page"))
+                Assert.Equal(new[] { "InterruptionPoint", "InterruptionPoint" }, page.Elements().Select(e => e.Name.LocalName).ToArray());
+            foreach (var page in Host.Action(twoPages, "中断点端子转换", "/Param1:InterrupttoTerminal").Objects("Page"))
+                Assert.Equal(new[] { "Terminal", "Terminal" }, page.Elements().Select(e => e.Name.LocalName).ToArray());
         }
 
         [Fact]
