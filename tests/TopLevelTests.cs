@@ -305,7 +305,7 @@ namespace Eplan.EplAddin.Tests
             {
                 ["F1"] = "12-|KA|3|1", ["F3"] = "3-|QF|1|", ["IP1"] = "5-|L|1|",
             };
-            foreach (string id in new[] { "F1", "F2", "F3", "IP1", "F4" })
+            foreach (string id in new[] { "F1", "F2", "F3", "IP1", "F4", "F5" })   // F5: a number alone stays
             {
                 var e = run.ById(id);
                 string parts = string.Join("|", new[] { "FUNC_PREFIX", "FUNC_CODE", "FUNC_COUNTER", "FUNC_NESTEDCOUNTER" }.Select(n => Host.Prop(e, n)));

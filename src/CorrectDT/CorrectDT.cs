@@ -232,7 +232,7 @@ namespace Eplan.EplAddin.Addin1.CorrectDT
                 string[] dex = l.Split('-');
                 // Only tags whose first part is a whole number are rewritten. Otherwise the name
                 // parts come back unchanged.
-                if (Int32.TryParse(dex[0], out int val))
+                if (Int32.TryParse(dex[0], out int val) && dex.Length > 1)
                 {// 如果 s 是数字
                     dt = GetDT(dex[1]);
                     dt[0] = dex[0] + "-" + dt[0];
