@@ -22,8 +22,13 @@ namespace Eplan.EplAddin.Addin1
                          select g;
             var t = groups.ToList();
 
-            // Throws when nothing is selected, because First() on an empty list fails. Every later
+            // Shows a message when nothing is selected. Every later
             // row must sit exactly 16 mm below the first, e.g. keys 200, 184, 168.
+            if (t.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show(Language.UILanguage.GetUILanguage()["绘图辅助", "ModifyFunctionDistance.请选择多组间距为16mm的符号"]);
+                return false;
+            }
             double firstKey = t.First().Key;
             for (int i = 1; i < t.Count; i++)
             {
