@@ -33,11 +33,10 @@ namespace Eplan.EplAddin.Addin1
         /// </summary>
         public string FunctionalassignmentWithout
         {
-            // Returns an empty string when the "==" prefix is missing. It throws when
-            // FullFunctionalassignment is null.
+            // Returns an empty string when the "==" prefix is missing.
             get
             {
-                if (FullFunctionalassignment.StartsWith("=="))
+                if (FullFunctionalassignment != null && FullFunctionalassignment.StartsWith("=="))
                     return FullFunctionalassignment.Substring(2);
                 else return "";
             }
@@ -49,7 +48,7 @@ namespace Eplan.EplAddin.Addin1
         {
             get
             {
-                if (FullPlace.StartsWith("++"))
+                if (FullPlace != null && FullPlace.StartsWith("++"))
                     return FullPlace.Substring(2);
                 else return "";
             }
@@ -60,7 +59,7 @@ namespace Eplan.EplAddin.Addin1
             {
                 // With "=Plant+Loc" this returns "Plant+Loc", because only the first character is
                 // removed.
-                if (FullPlant.StartsWith("="))
+                if (FullPlant != null && FullPlant.StartsWith("="))
                     return FullPlant.Substring(1);
                 else return "";
             }
