@@ -205,9 +205,9 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                     {
                         List<PropertyPlacement> propertyPlacements = new List<PropertyPlacement>();
                         ContextPropertyPlacement contextPropertyPlacement = new ContextPropertyPlacement();         //signal mode
-                        // Every placement gets its name text created from the first placed
-                        // function, so all parts show the same name.
-                        contextPropertyPlacement.Create(Placedfuctions[0], 20010);      //name of the funciton
+                        // Every placement gets its own name text created on itself; all parts
+                        // carry the same name.
+                        contextPropertyPlacement.Create(item, 20010);      //name of the funciton
                         contextPropertyPlacement.Layer = ProjectInfo.VisibleNameLayer;
                         contextPropertyPlacement.Height = 1;
                         contextPropertyPlacement.Justification = Eplan.EplApi.DataModel.Graphics.TextBase.JustificationType.MiddleCenter;
