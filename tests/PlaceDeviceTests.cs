@@ -30,6 +30,19 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal("2U1", run.Prop("K2", "20901", 20));
             Assert.Equal("1", run.Prop("K2", "20901", 21));
             Assert.Equal("left", run.Prop("U1", "20901", 22));
+
+            // a terminal with a second part (a 4 wide jumper) gets a placeholder of that part's own width
+            string file = Host.Edited("placedevice/cabinet.xml", doc => doc.Root.Elements("Terminal").Last().Add(new XElement("ArticleReference", new XAttribute("PartNr", "NR.J"),
+                new[] { "DESIGNATION_FULLPLANT:P1", "ARTICLE_DESCR2:en_US@01Terminal;", "ARTICLE_DESCR3:en_US@05Electrical_Connection_Device;", "ARTICLE_WIDTH:4", "ARTICLE_HEIGHT:50" }
+                    .Select(p => new XElement("P", new XAttribute("name", p.Split(':')[0]), p.Split(':')[1])))));
+            run = Host.Action(file, "PlaceDevice", Host.OnForm<frm_PlaceDevice>(d =>
+            {
+                foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
+                Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
+                Host.Press(d, "btn_Save");
+            }));
+            Assert.Equal(new[] { "PXC.KLM-A 5", "NR.T 6", "NR.T 6", "NR.J 4" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
+                .Select(f => (string)f.Element("ArticleReference").Attribute("PartNr") + " " + ((string)f.Attribute("LogicalSize")).Split(',')[0]));
         }
 
         /// <summary>Name and location of the relays placed on the layout page.</summary>

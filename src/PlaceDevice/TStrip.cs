@@ -362,9 +362,8 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                             MT.Properties.FUNC_PINORTERMINALNUMBER = A.Properties.FUNC_PINORTERMINALNUMBER;
                         }
 
-                        // Only the first article reference of the source function is copied. A
-                        // function without article references would throw here.
-                        MT.AddArticleReference(A.ArticleReferences.First().PartNr, A.ArticleReferences.First().VariantNr, 1);
+                        // Only the article reference of this part entry is copied.
+                        MT.AddArticleReference(T.Part.PartNr, T.Part.VariantNr, 1);
                         MT.GetGraphics().IsSetAsVisible = Placement.Visibility.Always;
 
 
@@ -373,14 +372,14 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                             PointD dd = new PointD(0, -1 * placeHeight);
                             // Each placeholder is as wide as its own article, so the strip grows
                             // by the real part widths.
-                            PointD tt = new PointD(A.ArticleReferences[0].Properties.ARTICLE_WIDTH.ToDouble(), 0);
+                            PointD tt = new PointD(T.Part.Properties.ARTICLE_WIDTH.ToDouble(), 0);
                             MT.SetLogicalArea(dd, tt);
                             MT.Properties.FUNC_ARTICLEPLACEMENT_ROTATIONANGLE = 0;
                             MT.Location = new PointD(startPoint.X, startPoint.Y + placeHeight / 2);
                         }
                         else
                         {
-                            PointD dd = new PointD(0, -1 * A.ArticleReferences[0].Properties.ARTICLE_WIDTH.ToDouble());
+                            PointD dd = new PointD(0, -1 * T.Part.Properties.ARTICLE_WIDTH.ToDouble());
                             PointD tt = new PointD(placeHeight, 0);
                             MT.SetLogicalArea(dd, tt);
                             MT.Properties.FUNC_ARTICLEPLACEMENT_ROTATIONANGLE = 90;
