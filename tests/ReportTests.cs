@@ -45,8 +45,9 @@ namespace Eplan.EplAddin.Tests
                 "TableOfContents 09 F01_001: =K1/1,=K1/2,=K1/3,=K1/4",
                 "PartsSumList 5 F03_001: =K1-S1,=K1-B1,=K1-B2,=K1-X1:1,=K1-CAB" }, ReportPages(run));
             Assert.DoesNotContain(run.Objects("Page"), p => (string)p.Attribute("Name") == "=K1/5");
-            // the switch's overview macro on the spare overview page, named after the switch
-            Assert.Equal(new[] { "=K1-S1" }, Page(run, "=K1/3").Descendants("Function").Select(f => (string)f.Attribute("Name")));
+            // the switch's overview macro on the spare overview page, named after the switch, its
+            // outline's upper left corner (5 left of and above the handle) on the start point 16,284
+            Assert.Equal(new[] { "=K1-S1 21,279" }, Page(run, "=K1/3").Descendants("Function").Select(f => (string)f.Attribute("Name") + " " + (string)f.Attribute("Location")));
             Assert.Equal("DeviceTagList", (string)Page(run, "=K1/4").Element("ReportBlockReference").Attribute("Type"));
             var sfp = Page(run, "=K1/2").Element("ReportBlockReference");
             Assert.Equal("Report_connectioncomponent 20,280", (string)sfp.Attribute("Type") + " " + (string)sfp.Attribute("Location"));

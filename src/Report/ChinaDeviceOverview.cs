@@ -239,10 +239,10 @@ namespace Eplan.EplAddin.Addin1.Report
                 }
                 PointD[] pnts = EplanCommonFunction.GetGroupOutPoint(group);
                 PointD pointD = new PointD((pnts[0].X), pnts[1].Y);
-                // Moves the group by the corner minus CurrentPoint, the opposite sign to the later
-                // realignments, so later code always reads the group's bounds again after the
+                // Moves the group so its bounding corner lands on CurrentPoint, as the later
+                // realignments do; later code always reads the group's bounds again after the
                 // move.
-                group.Location = new PointD(group.Location.X + pointD.X - CurrentPoint.X, group.Location.Y + pointD.Y - CurrentPoint.Y);
+                group.Location = new PointD(group.Location.X - pointD.X + CurrentPoint.X, group.Location.Y - pointD.Y + CurrentPoint.Y);
                 pnts = EplanCommonFunction.GetGroupOutPoint(group);
 
                 NameService nameService = new NameService();
