@@ -163,6 +163,8 @@ namespace Eplan.EplAddin.Tests
             // the buttons share a part: the first in the main form, the second in the sub form
             Assert.Equal(new[] { "cOverviewDevice =K1-B1", "cOverviewSub =K1-B2" },
                 Page(run, "=K1/3").Descendants("Function").Select(f => (string)f.Attribute("category") + " " + (string)f.Attribute("Name")));
+            // its outline's upper left corner, 5 left of and above the macro's handle, on the start point 12,276
+            Assert.Equal("17,271", (string)Page(run, "=K1/3").Descendants("Function").First().Attribute("Location"));
         });
     }
 }

@@ -352,7 +352,7 @@ namespace Eplan.EplAddin.Addin1.Report
                 PointD OuterPoint = new PointD(pointds[0].X, pointds[1].Y);
                 // After the group is shifted, CurrentPoint becomes the first point returned by
                 // GetGroupOutPoint. That point is where the next symbol is inserted.
-                insertedPlacements.Location = new PointD(insertedPlacements.Location.X + OuterPoint.X - CurrentPoint.X, insertedPlacements.Location.Y + OuterPoint.Y - CurrentPoint.Y);
+                insertedPlacements.Location = new PointD(insertedPlacements.Location.X - OuterPoint.X + CurrentPoint.X, insertedPlacements.Location.Y - OuterPoint.Y + CurrentPoint.Y);
                 pointds = EplanCommonFunction.GetGroupOutPoint(insertedPlacements);
                 CurrentPoint = pointds[0];
 
