@@ -19,8 +19,8 @@ namespace Eplan.EplAddin.Addin1
             // FindBaseAction is resolved before branching so that both fallback paths can run the
             // original dialog.
             Eplan.EplApi.ApplicationFramework.Action MyAction = actionManager.FindBaseAction(this, false); //NotOriginal参数应为布尔值
-            // Only the first selected object decides the path, and an empty selection throws here.
-            if (MySel.Selection[0] is Terminal)
+            // Only the first selected object decides the path, and an empty selection goes to the base action.
+            if (MySel.Selection.Length > 0 && MySel.Selection[0] is Terminal)
             {
                 Terminal MyTerminal = MySel.Selection[0] as Terminal;
                 if (MyTerminal.Category == Function.Enums.Category.Connection)
