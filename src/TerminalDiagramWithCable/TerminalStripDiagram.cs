@@ -105,8 +105,8 @@ namespace Eplan.EplAddin.Addin1.TerminalDiagramWithCable
         {
             get
             {
-                // This assumes that, when terminals is set, it holds at least one entry.
-                if (this.terminals != null && !this.terminals[0].Properties.FUNC_FULLDEVICETAG.IsEmpty)
+                // When terminals is unset or empty, this returns an empty string.
+                if (this.terminals != null && this.terminals.Count > 0 && !this.terminals[0].Properties.FUNC_FULLDEVICETAG.IsEmpty)
                 {
                     return this.terminals[0].Properties.FUNC_FULLDEVICETAG.ToString();
                 }
