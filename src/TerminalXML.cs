@@ -136,7 +136,9 @@ namespace Eplan.EplAddin.Addin1
             }
 
             //save
-            xmlDocument.Save(@"C:\Users\demo\Desktop\新建文件夹\t.xml");
+            string exportPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "新建文件夹", "t.xml");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(exportPath));
+            xmlDocument.Save(exportPath);
             return true;
         }
 

@@ -104,8 +104,8 @@ namespace Eplan.EplAddin.Tests
         [Fact]
         public void TerminalXmlWritesDevicesWithTerminalsAndTheirWiresAndJumpers()
         {
-            string output = Landed(@"C:\Users\demo\Desktop\新建文件夹\t.xml");
-            File.Delete(output);
+            string output = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), "新建文件夹", "t.xml");
+            if (File.Exists(output)) File.Delete(output);
             Host.Action("toplevel/terminals.xml", "TerminalXML");
 
             var written = XDocument.Load(output);
