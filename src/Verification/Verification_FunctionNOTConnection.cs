@@ -107,8 +107,8 @@ namespace Eplan.EplAddin.Addin1.Verification
             strCreator = "Verification_FunctionNOTConnection";
             eRegion = IMessage.Region.Other;
             iMessageId = m_iMessageId;
-            // Unlike the other checks in this add-in, this one is classified as an error.
-            eClassification = IMessage.Classification.MessageClassError;
+            // Like the other checks in this add-in, this one is classified as an error.
+            eClassification = IMessage.Classification.Error;
             iOrdinal = 21;
         }
 

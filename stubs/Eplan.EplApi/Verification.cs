@@ -13,7 +13,7 @@ namespace Eplan.EplApi.EServices
     public partial interface IMessage
     {
         enum Region { Externals, Other, Unknown, NoPredefinition }
-        enum Classification { Error, Warning, MessageClassWarning, MessageClassError }
+        enum Classification { Error, Warning, MessageClassWarning }
     }
 
     public partial interface IVerification { }
