@@ -58,7 +58,7 @@ namespace Eplan.EplAddin.Tests
         [InlineData("WiringLabelNOTSettings", 34, "=A1-W1")]
         [InlineData("WiringPropertyDiffFromSettings", 35, "=A1-W1")]
         // pages
-        [InlineData("PageNotContinuity", 25, "=A1/4")]
+        [InlineData("PageNotContinuity", 25, "=A1/4")]            // 1a follows 1, as 1 needs no 0
         [InlineData("PageWrongGrid", 31, "=A1/2")]
         [InlineData("PanelSizeDiff", 20, "=A1/1")]
         public void ChecksReportTheFaultyObjectsOnly(string project, int messageId, string reported)

@@ -167,7 +167,7 @@ namespace Eplan.EplAddin.Addin1.Verification
                             }
                             
                         }
-                        if (!(existSamePageName && existMinusOnePagename))
+                        if (!(existSamePageName && (existMinusOnePagename || pageProperty.PageCount <= 1)))
                         {
                             DoErrorMessage(p);
                         }
