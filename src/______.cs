@@ -20,8 +20,10 @@ namespace Eplan.EplAddin.Addin1
                 string s1 = p.Properties.ARTICLE_DESCR2.ToMultiLangString().GetStringToDisplay(ISOCode.Language.L_en_US);
                 string s2 = p.Properties.ARTICLE_DESCR3.ToMultiLangString().GetStringToDisplay(ISOCode.Language.L_en_US);
                 // Uses the first two characters of description 3 followed by the first two of
-                // description 2; for example "ABxx" and "CDyy" give "CDAB". Substring throws when
-                // either text is shorter than two characters.
+                // description 2; for example "ABxx" and "CDyy" give "CDAB". Parts where
+                // either text is shorter than two characters are skipped.
+                if (s1.Length < 2 || s2.Length < 2)
+                    continue;
                 p.Properties.ARTICLE_PIECETYPE = s2.Substring(0, 2) + s1.Substring(0, 2);
             }
             return true;
