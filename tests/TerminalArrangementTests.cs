@@ -74,7 +74,7 @@ namespace Eplan.EplAddin.Tests
                 Host.Press(f, "btn_Save");
             });
             Assert.Equal(new[] { "=P1+A1  \t一号柜  \tA1位置" }, cabinets);
-            Assert.Contains("下列端子项目结构不合法：\n空项目结构\n", run.Messages);
+            Assert.Contains("下列端子项目结构不合法：\n空项目结构\n=P9+A1\n", run.Messages);   // no plant =P9
             Assert.Equal(new[] { "X1(1~2)", "X3(1~1)" }, unplaced);
             Assert.Equal(new[] { "X2(1~1)" }, left);
             Assert.Equal(new[] { "X1(1~2)", "X2(1~1)" }, moved);
@@ -139,6 +139,7 @@ namespace Eplan.EplAddin.Tests
                 Host.Press(f, "btn_Save");
             });
             Assert.Equal(new[] { "=P0  \t ", "=P1  \t一号柜 " }, cabinets);
+            Assert.Contains("下列端子项目结构不合法：\n=P9\n", run.Messages);
             Assert.Equal(1, selected);
             Assert.Equal(new[] { "X1(1~2)" }, unplaced);
             Assert.Equal(new[] { "X2(1~1)" }, right);
@@ -168,6 +169,7 @@ namespace Eplan.EplAddin.Tests
                 Host.Press(f, "btn_Save");
             });
             Assert.Equal(new[] { "=P1  \t一号柜 " }, cabinets);
+            Assert.Contains("下列端子项目结构不合法：\n==F1=P9\n", run.Messages);
             Assert.Equal(new[] { "X1(1~2)" }, unplaced);
             Assert.Equal(new[] { "X2(1~1)" }, cross);
             Assert.Equal(2, StripSymbols(run, "LAY").Count);

@@ -47,8 +47,8 @@ namespace Eplan.EplAddin.Addin1.端子排列_国内
                 string PanelName = PanelNameLst[i];
                 PanelStruct panel = new PanelStruct();
            
-                // AnalysisStruct also throws when no plant location has a matching designation, so
-                // one such name ends the whole constructor.
+                // AnalysisStruct also rejects a name when no plant location has a matching
+                // designation.
                 if (AnalysisStruct(PanelName,ref panel,SltPrj))
                 {
                     PanelStructLst.Add(panel);
@@ -128,8 +128,9 @@ namespace Eplan.EplAddin.Addin1.端子排列_国内
 
             //查找描述
             string PanelPlantString = PanelStruct.Plant;
-            // First() throws when no plant location matches the parsed plant string.
-            Location plantLocationObject = SltPrj.GetLocationObjects(Project.Hierarchy.PlantStructure).Where(i => i.Properties.DESIGNATION_FULLPLANT_WITHPREFIX.ToString() == PanelPlantString).First();
+            // A name is rejected when no plant location matches the parsed plant string.
+            Location plantLocationObject = SltPrj.GetLocationObjects(Project.Hierarchy.PlantStructure).Where(i => i.Properties.DESIGNATION_FULLPLANT_WITHPREFIX.ToString() == PanelPlantString).FirstOrDefault();
+            if (plantLocationObject == null) return false;
             string PlantDescriptionGerman = null;
             string PlantDescriptionEnglish = null;
             // A missing or unreadable description is left null, so it adds nothing to the text

@@ -127,9 +127,9 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
 
                 //地址
                 string PanelNum = PanelStruct.Userdefined;
-                // First() throws if no location object has a matching property 1003, and that
-                // exception leaves this method.
-                Location location = SltPrj.GetLocationObjects(Project.Hierarchy.UserDefined).Where(i => i.Properties[1003].ToString() == PanelNum).First();
+                // A name is rejected when no location object has a matching property 1003.
+                Location location = SltPrj.GetLocationObjects(Project.Hierarchy.UserDefined).Where(i => i.Properties[1003].ToString() == PanelNum).FirstOrDefault();
+                if (location == null) return false;
 
                 //名称
                 string Name = null;
@@ -169,11 +169,12 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
 
                 //高层代号 地址
                 string PanelPlantString = PanelStruct.Plant;
-                Location PanelPlant = SltPrj.GetLocationObjects(Project.Hierarchy.Plant).Where(i => i.Properties[1003].ToString() == PanelPlantString).First();
+                Location PanelPlant = SltPrj.GetLocationObjects(Project.Hierarchy.Plant).Where(i => i.Properties[1003].ToString() == PanelPlantString).FirstOrDefault();
 
                 //位置代号 地址
                 string PanelLocationString = PanelStruct.Location;
-                Location PanelLocation = SltPrj.GetLocationObjects(Project.Hierarchy.Location).Where(i => i.Properties[1003].ToString() == PanelLocationString).First();
+                Location PanelLocation = SltPrj.GetLocationObjects(Project.Hierarchy.Location).Where(i => i.Properties[1003].ToString() == PanelLocationString).FirstOrDefault();
+                if (PanelPlant == null || PanelLocation == null) return false;
 
                 //高层代号 名称
                 string PanelPlantStringName = null;
@@ -208,7 +209,8 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
 
                 //高层代号 地址
                 string PanelPlantString = PanelStruct.Plant;
-                Location PanelPlant = SltPrj.GetLocationObjects(Project.Hierarchy.Plant).Where(i => i.Properties[1003].ToString() == PanelPlantString).First();
+                Location PanelPlant = SltPrj.GetLocationObjects(Project.Hierarchy.Plant).Where(i => i.Properties[1003].ToString() == PanelPlantString).FirstOrDefault();
+                if (PanelPlant == null) return false;
 
                 //高层代号 名称
                 string PanelPlantStringName = null;
@@ -239,7 +241,8 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
 
                 //位置代号 地址
                 string PanelLocationString = PanelStruct.Location;
-                Location PanelLocation = SltPrj.GetLocationObjects(Project.Hierarchy.Location).Where(i => i.Properties[1003].ToString() == PanelLocationString).First();
+                Location PanelLocation = SltPrj.GetLocationObjects(Project.Hierarchy.Location).Where(i => i.Properties[1003].ToString() == PanelLocationString).FirstOrDefault();
+                if (PanelLocation == null) return false;
 
                 //位置代号 名称
                 string PanelLocationStringName = null;

@@ -309,7 +309,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_海外
             }
         }
         /// <summary>
-        /// The only false result is for an empty name. The parts are appended with +=, so the
+        /// The result is false for an empty name and for one that no location has. The parts are appended with +=, so the
         /// caller must pass a fresh PanelStruct, as the constructor does. Characters from the
         /// first '=' on go to Plant, for example "=P1" gives "=P1"; the location is looked up by
         /// the name without '='. With no '=', the whole name goes to Plant.
@@ -343,9 +343,9 @@ namespace Eplan.EplAddin.Addin1.端子排列_海外
                 }
             }
             string PanelPlantString = PanelStruct.Plant;
-            // First throws if no location has this name, and that exception leaves the
-            // CurrentProject constructor.
-            var Location = SltPrj.GetLocationObjects(Project.Hierarchy.ProjectStructure).Where(i => i.Properties.LOCATION_NAME.ToString() == PanelPlantString.TrimStart('=')).First();
+            var Location = SltPrj.GetLocationObjects(Project.Hierarchy.ProjectStructure).Where(i => i.Properties.LOCATION_NAME.ToString() == PanelPlantString.TrimStart('=')).FirstOrDefault();
+            if (Location == null)
+                return false;
             string Description1 = null;
             string Description2 = null;
             // Both descriptions are optional. A failure leaves them null, and null concatenates as
