@@ -106,12 +106,13 @@ namespace Eplan.EplAddin.Addin1.端子排列_海外
             }
         }
         /// <summary>
-        /// Ordering is by the labelling text, so "10" sorts before "2".
+        /// Numeric labels are ordered by value, so "2" sorts before "10"; other labels follow by text.
         /// </summary>
         public void TerminalOrderByNumber()
         {
 
-            Terminals = Terminals.OrderBy(i => i.Properties.FUNC_TERMINALLABELING).ToList();
+            Terminals = Terminals.OrderBy(i => { int n; return int.TryParse(i.Properties.FUNC_TERMINALLABELING.ToString(), out n) ? n : int.MaxValue; })
+                .ThenBy(i => i.Properties.FUNC_TERMINALLABELING.ToString()).ToList();
         }
         public int Arrange { get; set; }
         /// <summary>

@@ -145,9 +145,9 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
 
       public void TerminalOrderByNumber()
       {
-         // Sorts by the raw property value, so ordering follows that value's comparison rather
-         // than numeric order.
-         Terminals = Terminals.OrderBy(i => i.Properties.get_Property(ObjectPropertyId.FUNCTION_TERMINAL_NUMBER)).ToList();
+         // Numeric numbers are ordered by value, so "2" sorts before "10"; other numbers follow by text.
+         Terminals = Terminals.OrderBy(i => { int n; return int.TryParse(i.Properties.get_Property(ObjectPropertyId.FUNCTION_TERMINAL_NUMBER).ToString(), out n) ? n : int.MaxValue; })
+            .ThenBy(i => i.Properties.get_Property(ObjectPropertyId.FUNCTION_TERMINAL_NUMBER).ToString()).ToList();
       }
       /// <summary>
       /// Порядок в общей структуре панели

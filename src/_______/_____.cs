@@ -122,11 +122,12 @@ namespace Eplan.EplAddin.Addin1.端子排列_国内
         }
 
         /// <summary>
-        /// Orders by the number property as text, so "10" sorts before "2".
+        /// Numeric numbers are ordered by value, so "2" sorts before "10"; other numbers follow by text.
         /// </summary>
         public void TerminalOrderByNumber()
         {
-            Terminals = Terminals.OrderBy(i => i.Properties[20030]).ToList();
+            Terminals = Terminals.OrderBy(i => { int n; return int.TryParse(i.Properties[20030].ToString(), out n) ? n : int.MaxValue; })
+                .ThenBy(i => i.Properties[20030].ToString()).ToList();
         }
 
 
