@@ -127,13 +127,13 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
       /// <summary>
       /// List caption. When unnumbered terminals were found only the strip name is shown; otherwise
       /// the first terminal's field and the first and last numbers in the current list order, e.g.
-      /// "X1(1~12)". Throws if the terminal list is empty.
+      /// "X1(1~12)". An empty terminal list also shows only the strip name.
       /// </summary>
       public string NameAndNum
       {
          get
          {
-            if (IsHaveNullTerminals)
+            if (IsHaveNullTerminals || Terminals.Count == 0)
             {
                return TerminalStripName;
             }
