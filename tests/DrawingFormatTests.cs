@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Eplan.EplAddin.Tests
 {
-    /// <summary>The drawing-format actions (src/______, 图纸格式修改), run from the start on the
+    /// <summary>The drawing-format actions (src/图纸格式修改), run from the start on the
     /// projects under data/format.</summary>
     public class DrawingFormatTests
     {

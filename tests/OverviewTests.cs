@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Eplan.EplAddin.Tests
 {
-    /// <summary>The overview-text actions (src/____, 总览转换) and the interruption-point text
+    /// <summary>The overview-text actions (src/总览转换) and the interruption-point text
     /// direction (绘图辅助), run from the start on the projects under data/overview.</summary>
     public class OverviewTests
     {

@@ -1,5 +1,5 @@
 // Stand-in for the EPLAN API members that the overview-text, interruption-point and drawing-format
-// actions (src/____, src/______) call: symbol references with their graphical connections,
+// actions (src/总览转换, src/绘图辅助, src/图纸格式修改) call: symbol references with their graphical connections,
 // interruption points, property placements and their schemas, PLC finders, groups, symbols and the
 // insertion of window macros, acting on the project held in memory.
 using System.Collections.Generic;

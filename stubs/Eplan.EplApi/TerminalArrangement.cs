@@ -1,4 +1,4 @@
-// Stand-in for the EPLAN API members that the terminal-strip arrangement (src/_______), with the
+// Stand-in for the EPLAN API members that the terminal-strip arrangement (src/端子排列_*), with the
 // device-tag correction it runs, calls: terminal strips and their terminals, page filters,
 // property placements, symbols, articles, interruption points and the name service.
 using System;
