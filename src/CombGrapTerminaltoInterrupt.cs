@@ -69,7 +69,6 @@ namespace Eplan.EplAddin.Addin1
 
 
                     mySymbolVariant.Initialize(mySymbol, ChangeTerminalVariant(oVar.VariantNr));
-                    SymbolVariant varint = new SymbolVariant();
                     myInterrupt.Create(oVar.Page, mySymbolVariant);
                     myInterrupt.VisibleName = oVar.VisibleName;
                     myInterrupt.Location = oVar.Location;
@@ -142,7 +141,6 @@ namespace Eplan.EplAddin.Addin1
                     Terminal myTer = new Terminal();
 
                     mySymbolVariant.Initialize(mySymbol, ChangeInterruptionVariant(oVar.VariantNr));
-                    SymbolVariant varint = new SymbolVariant();
                     myTer.Create(oVar.Page, mySymbolVariant);
                     myTer.VisibleName = oVar.VisibleName;
                     myTer.Location = oVar.Location;
