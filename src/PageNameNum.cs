@@ -85,7 +85,9 @@ namespace Eplan.EplAddin.Addin1
                                 md.AddString(l, chName);
                                 list[0].Properties.PAGE_DESCRIPTION = md;
                             }
-                            else if (list.Count > 1)
+                            // A run with no name to number, such as pages without a description,
+                            // keeps its descriptions.
+                            else if (list.Count > 1 && chName.Length > 0)
                             {
                                 for (int k = 1; k <= list.Count; k++)
                                 {
@@ -133,13 +135,11 @@ namespace Eplan.EplAddin.Addin1
                     md.AddString(l, chName2);
                     list[0].Properties.PAGE_DESCRIPTION = md;
                 }
-                else if (list.Count > 1)
+                else if (list.Count > 1 && chName2.Length > 0)
                 {
                     for (int k = 1; k <= list.Count; k++)
                     {
                         MultiLangString md = list[k - 1].Properties.PAGE_DESCRIPTION.ToMultiLangString();
-                        // If lastDesc is empty and there is no device name, Last() throws on the
-                        // empty string.
                         if (chName2.Last() >= '\u4E00' && chName2.Last() <= '\u9FBF')
                             md.AddString(l, chName2 + k.ToString());
                         else

@@ -231,6 +231,8 @@ namespace Eplan.EplAddin.Tests
             var run = Host.Action("toplevel/pagename.xml", "PageNameNum", parameters);
 
             Assert.Equal(new[] { first, second, third }, new[] { "P1", "P2", "P3" }.Select(id => run.Prop(id, "PAGE_DESCRIPTION").Replace("zh_CN@", "").TrimEnd(';')));
+            // runs of pages without a description, before and at the end, are left without one
+            Assert.All(new[] { "E1", "E2", "E4", "E5" }, id => Assert.Null(run.Prop(id, "PAGE_DESCRIPTION")));
             Assert.Equal("相同页描述编号成功！", run.Messages.Single());
         }
 
