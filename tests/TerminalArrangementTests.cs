@@ -121,6 +121,20 @@ namespace Eplan.EplAddin.Tests
             }, seen);
         }
 
+        /// <summary>Strip X2 standing on the second cross rail (128 above the first) is laid on that
+        /// rail again when saved, in each variant.</summary>
+        [Theory]
+        [InlineData("terminals/old.xml", "端子排列_旧版", "1111,301")]
+        [InlineData("terminals/domestic.xml", "端子排列_国内", "1111,316")]
+        [InlineData("terminals/overseas.xml", "端子排列_海外", "1111,301")]
+        public void AStripOnTheSecondCrossRailIsLaidOnItAgain(string data, string action, string location)
+        {
+            string file = Host.Edited(data, doc => doc.Descendants("Function").Single(e => (string)e.Attribute("id") == "SYM2").SetAttributeValue("Location", "1200,280"));
+            var run = Arrange(file, action, f => Host.Press(f, "btn_Save"));
+
+            Assert.Equal(new[] { location }, StripSymbols(run, "LAY").Select(e => (string)e.Attribute("Location")));
+        }
+
         [Fact]
         public void DomesticVariantPreselectsThePagesCabinetAndPlacesAStripOnTheCrossRail()
         {

@@ -162,8 +162,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_国内
 
         /// <summary>
         /// PlacePoint is advanced by this strip's width so the next strip starts where this one
-        /// ends. Left and Right step downward in Y, and Cross1 steps right in X. Any other side
-        /// places the symbol unpositioned and leaves PlacePoint unchanged.
+        /// ends. Left and Right step downward in Y, and the cross rails step right in X.
         /// </summary>
         public bool PlaceTerminal(Page LayoutPage, ref PointD PlacePoint, EnumSideName Side, SymbolVariant oSymbolVariant)
         {
@@ -216,7 +215,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_国内
                 PlacePoint.Y -= Size.Width;
                 BRU_Template_Symbol.ReorderPropertyPlacements(propertyPlacements);
             }
-            else if (Side == EnumSideName.Cross1)
+            else if (Side == EnumSideName.Cross1 || Side == EnumSideName.Cross2 || Side == EnumSideName.Cross3 || Side == EnumSideName.Cross4)
             {
                 cpp.Rotation = Math.PI/2;
                 cpp.Justification = TextBase.JustificationType.CenterLeft;

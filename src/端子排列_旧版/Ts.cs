@@ -258,7 +258,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_旧版
             oFunction.ReorderPropertyPlacements(PropertyPlacements);
             
          }
-         else if (Side == EnumSideName.Cross1)
+         else if (Side == EnumSideName.Cross1 || Side == EnumSideName.Cross2 || Side == EnumSideName.Cross3 || Side == EnumSideName.Cross4)
          {
             oPropertyPlacement.Rotation = 0;
             oPropertyPlacement.Justification = TextBase.JustificationType.LeftBottom;

@@ -142,8 +142,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_海外
         }
         /// <summary>
         /// Places one symbol and advances PlacePoint by the strip width, so calls in sequence lay
-        /// strips end to end: downward on Left and Right, rightward on Cross1. Other sides create
-        /// the symbol without moving the point.
+        /// strips end to end: downward on Left and Right, rightward on the cross rails.
         /// </summary>
         public bool PlaceTerminal(Page LayoutPage, ref PointD PlacePoint, EnumSideName Side,SymbolVariant oSymbolVariant)
         {
@@ -196,7 +195,7 @@ namespace Eplan.EplAddin.Addin1.端子排列_海外
                 PlacePoint.Y -= Size.Width;
                 TerminalSymbol.ReorderPropertyPlacements(plist);
             }
-            else if (Side == EnumSideName.Cross1)
+            else if (Side == EnumSideName.Cross1 || Side == EnumSideName.Cross2 || Side == EnumSideName.Cross3 || Side == EnumSideName.Cross4)
             {
                 pp.Rotation = 0;
                 pp.Justification = TextBase.JustificationType.CenterLeft;
