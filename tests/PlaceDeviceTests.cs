@@ -43,6 +43,33 @@ namespace Eplan.EplAddin.Tests
             }));
             Assert.Equal(new[] { "PXC.KLM-A 5", "NR.T 6", "NR.T 6", "NR.J 4" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
                 .Select(f => (string)f.Element("ArticleReference").Attribute("PartNr") + " " + ((string)f.Attribute("LogicalSize")).Split(',')[0]));
+
+            // a graphic of terminal 1 that lies on no rail: the strip, unplaced again, keeps its own part
+            Func<string, Action<XDocument>> graphic = location => doc => doc.Root.Elements("Page").First().Add(new XElement("Function", new XAttribute("category", "Function"),
+                new XAttribute("definitionId", "3"), new XAttribute("Name", "=P1-X1:1"), new XAttribute("ManualPlacementType", "SchemaGraphic"), new XAttribute("Location", location), new XAttribute("LogicalSize", "6,10")));
+            var addAllAndSave = Host.OnForm<frm_PlaceDevice>(d =>
+            {
+                foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
+                Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
+                Host.Press(d, "btn_Save");
+            });
+            run = Host.Action(Host.Edited("placedevice/cabinet.xml", graphic("750,1900")), "PlaceDevice", addAllAndSave);
+            Assert.Equal(new[] { "PXC.KLM-A", "NR.T", "NR.T" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
+                .SelectMany(f => f.Elements("ArticleReference")).Select(r => (string)r.Attribute("PartNr")));
+
+            // that graphic on the rail and a third terminal PE: the rest of the strip (2, PE) is added beside the piece on the rail
+            run = Host.Action(Host.Edited("placedevice/cabinet.xml", doc =>
+            {
+                graphic("140,1505")(doc);
+                var pe = new XElement(doc.Root.Elements("Terminal").Last());
+                pe.SetAttributeValue("id", "X1-PE");
+                pe.SetAttributeValue("Name", "=P1-X1:PE");
+                pe.Elements("P").Single(e => (string)e.Attribute("name") == "FUNC_PINORTERMINALNUMBER").Value = "PE";
+                doc.Root.Elements("Terminal").Last().AddAfterSelf(pe);
+            }), "PlaceDevice", addAllAndSave);
+            Assert.Contains("设备放置成功！", run.Messages);
+            // the piece on the rail (strip and terminal 1) is laid again at its start; 2 and PE follow after the relays
+            Assert.Equal(new[] { "=P1-X1:100,1555", "=P1-X1:1:105,1555", "=P1-X1:2:151,1555", "=P1-X1:PE:157,1555" }, OnPage(run, "LP", "Function"));
         }
 
         /// <summary>Name and location of the relays placed on the layout page.</summary>

@@ -712,10 +712,12 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                         t.RightPlacedLayout = item.Value[0];
                         leftt.RemoveRange(0, devcount);
                     }
-                    // Terminals left after every rail is filled form an unplaced TStrip.
+                    // Terminals left after every rail is filled form an unplaced TStrip. When no
+                    // graphic lies on a rail, the strip's own reference goes with them.
                     if (leftt.Any())
                     {
                         //处理多出来的跨栏，理论不可能存在
+                        if (!dic.Any()) leftt.Add(tmpts.ArticleReferences[0]);
                         var t = new TStrip(leftt, this);
                         Alldevs.Add(t);
                         UnplacedDevices.Add(t);

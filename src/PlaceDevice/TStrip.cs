@@ -509,13 +509,13 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
             }
             else
             {
-                // int.Parse throws when GetTerminalNum returned the raw number because no digits
-                // could be read, so merging expects numeric terminal designations at both ends of
-                // each strip.
-                int Ts1_Start = int.Parse(GetTerminalNum((Ts1.Terminallist.First())));
-                int Ts1_End = int.Parse(GetTerminalNum(Ts1.Terminallist.Last()));
-                int Ts2_Start = int.Parse(GetTerminalNum(Ts2.Terminallist.First()));
-                int Ts2_End = int.Parse(GetTerminalNum(Ts2.Terminallist.Last()));
+                // GetTerminalNum returns the raw designation when it holds no digits, such as PE;
+                // a strip with such an end is not merged.
+                if (!int.TryParse(GetTerminalNum((Ts1.Terminallist.First())), out int Ts1_Start)
+                    || !int.TryParse(GetTerminalNum(Ts1.Terminallist.Last()), out int Ts1_End)
+                    || !int.TryParse(GetTerminalNum(Ts2.Terminallist.First()), out int Ts2_Start)
+                    || !int.TryParse(GetTerminalNum(Ts2.Terminallist.Last()), out int Ts2_End))
+                    return new TStrip[] { Ts1, Ts2 };
                 // Merges only when one strip continues the other with no gap, for example 1-5 and
                 // 6-9. Overlapping or separated ranges are returned unchanged as two strips.
                 if (Ts1_Start == Ts2_End + 1 || Ts2_Start == Ts1_End + 1)
