@@ -45,7 +45,7 @@ namespace Eplan.EplAddin.Addin1
         {
             // This name must match the overridden action, and the ordinal must be higher than the
             // base action's so this one takes precedence.
-            Name = "123GfDialogManagerDoModal";
+            Name = "GfDialogManagerDoModal";
             Ordinal = 21;
             return true;
         }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Eplan.EplAddin.Tests
 {
-    /// <summary>The forms of 工程搜索器, 工程检查 and the terminal editor (123GfDialogManagerDoModal).</summary>
+    /// <summary>The forms of 工程搜索器, 工程检查 and the terminal editor (GfDialogManagerDoModal).</summary>
     public class FormsTests
     {
         const string File = "Forms/project.xml";
@@ -69,7 +69,7 @@ namespace Eplan.EplAddin.Tests
         public void TerminalEditorShowsTheTerminalAndOkWritesItBack()
         {
             string[] shown = null;
-            var run = Host.Action(File, "123GfDialogManagerDoModal", form =>
+            var run = Host.Action(File, "GfDialogManagerDoModal", form =>
             {
                 if (!(form is Frm_TermDirEdit)) return false;
                 form.BeginInvoke((MethodInvoker)(() =>
@@ -94,7 +94,7 @@ namespace Eplan.EplAddin.Tests
         [Fact]
         public void TerminalEditorCancelLeavesTheTerminal()
         {
-            var run = Host.Action(File, "123GfDialogManagerDoModal", form => form is Frm_TermDirEdit && Host.Click(form, "取消"));
+            var run = Host.Action(File, "GfDialogManagerDoModal", form => form is Frm_TermDirEdit && Host.Click(form, "取消"));
 
             Assert.Equal("-X1", run.Prop("X1", "20006"));
             Assert.Equal("电源", run.Prop("X1", "FUNC_TEXT"));
@@ -107,10 +107,10 @@ namespace Eplan.EplAddin.Tests
         public void OtherSelectionRunsTheBaseAction(string id)
         {
             bool editor = false;
-            var run = Host.Action(Host.WithSelected(File, id), "123GfDialogManagerDoModal", form => editor |= form is Frm_TermDirEdit);
+            var run = Host.Action(Host.WithSelected(File, id), "GfDialogManagerDoModal", form => editor |= form is Frm_TermDirEdit);
 
             Assert.False(editor);
-            Assert.Contains("123GfDialogManagerDoModal: 属性对话框", run.Output);
+            Assert.Contains("GfDialogManagerDoModal: 属性对话框", run.Output);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for EPLAN's built-in action 123GfDialogManagerDoModal (the properties dialog of the
+// Stand-in for EPLAN's built-in action GfDialogManagerDoModal (the properties dialog of the
 // selected object), the base action that an add-in action of that name overrides. EPLAN would let
 // the user edit the properties; the stand-in only says that it was opened and changes nothing.
 using System;
@@ -10,13 +10,13 @@ namespace Eplan.EplApi.HEServices
     {
         public bool Execute(ActionCallingContext ctx)
         {
-            Console.WriteLine("123GfDialogManagerDoModal: 属性对话框 (stand-in: nothing changed)");
+            Console.WriteLine("GfDialogManagerDoModal: 属性对话框 (stand-in: nothing changed)");
             return true;
         }
 
         public bool OnRegister(ref string Name, ref int Ordinal)
         {
-            Name = "123GfDialogManagerDoModal";
+            Name = "GfDialogManagerDoModal";
             Ordinal = 10;
             return true;
         }
