@@ -111,6 +111,11 @@ namespace Eplan.EplAddin.Tests
             Assert.Null(plate.Attribute("Location"));   // 0,0: the macro's lower left (10,10) on the point
             Assert.Equal(new[] { "RITTAL.8806" }, plate.Elements("ArticleReference").Select(a => (string)a.Attribute("PartNr")));
             Assert.Equal("1220,800", (string)run.ById("K1").Attribute("Location"));
+
+            // a grouped plate without a part is reported, and the pages after it are still done
+            run = Host.Action(Host.Edited("format/panel.xml", doc => doc.Descendants("ArticleReference").Single(a => (string)a.Attribute("PartNr") == "RITTAL.8806").Remove()), "MovePanel", "/mode:1");
+            Assert.Equal(new[] { "=A1+C1/1柜体没有部件!", "=A1+C2/1柜体未组合!" }, run.Messages);
+            Assert.Equal("G1", (string)run.ById("PL1").Parent.Attribute("id"));
         }
 
         [Fact]

@@ -79,6 +79,13 @@ namespace Eplan.EplAddin.Addin1.图纸格式修改
                         MessageBox.Show(page.Name + "柜体未组合!");
                         continue;
                     }
+                    // Without a part there is no macro to insert again, so the page is reported and
+                    // skipped like an ungrouped one.
+                    if (!func.ArticleReferences.Any())
+                    {
+                        MessageBox.Show(page.Name + "柜体没有部件!");
+                        continue;
+                    }
                     // The macro name and part number are read from the first article reference
                     // before the group is removed.
                     var macroName = func.ArticleReferences[0].Properties.ARTICLE_GROUPSYMBOLMACRO.ToString();
