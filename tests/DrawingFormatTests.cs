@@ -112,8 +112,12 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(new[] { "RITTAL.8806" }, plate.Elements("ArticleReference").Select(a => (string)a.Attribute("PartNr")));
             Assert.Equal("1220,800", (string)run.ById("K1").Attribute("Location"));
 
-            // a grouped plate without a part is reported, and the pages after it are still done
-            run = Host.Action(Host.Edited("format/panel.xml", doc => doc.Descendants("ArticleReference").Single(a => (string)a.Attribute("PartNr") == "RITTAL.8806").Remove()), "MovePanel", "/mode:1");
+            // a panel page without a plate is passed over, a grouped plate without a part is reported, and the pages after them are still done
+            run = Host.Action(Host.Edited("format/panel.xml", doc =>
+            {
+                doc.Descendants("ArticleReference").Single(a => (string)a.Attribute("PartNr") == "RITTAL.8806").Remove();
+                doc.Root.Element("Page").AddBeforeSelf(new XElement("Page", new XAttribute("id", "P0"), new XAttribute("Name", "=A1+C0/1"), new XAttribute("PageType", "Panel"), new XAttribute("selected", "1")));
+            }), "MovePanel", "/mode:1");
             Assert.Equal(new[] { "=A1+C1/1柜体没有部件!", "=A1+C2/1柜体未组合!" }, run.Messages);
             Assert.Equal("G1", (string)run.ById("PL1").Parent.Attribute("id"));
         }

@@ -37,8 +37,8 @@ namespace Eplan.EplAddin.Addin1.图纸格式修改
             foreach (var page in pages)
             {
                 page.SmartLock();
-                // First throws if a page has no plate function.
-                var func = (Function)page.AllPlacements.First(f =>
+                // A page without a plate function has nothing to move by and is skipped.
+                var func = (Function)page.AllPlacements.FirstOrDefault(f =>
                 {
                     if (f is Function)
                     {
@@ -46,6 +46,7 @@ namespace Eplan.EplAddin.Addin1.图纸格式修改
                     }
                     return false;
                 });
+                if (func == null) continue;
                 var RectangleD = func.GetLogicalArea();
                 var p = RectangleD.UpperRight;
                 // The offsets bring the plate's upper-right corner to (newX, newY); e.g. a corner
