@@ -31,28 +31,34 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal("1", run.Prop("K2", "20901", 21));
             Assert.Equal("left", run.Prop("U1", "20901", 22));
 
-            // a terminal with a second part (a 4 wide jumper) gets a placeholder of that part's own width
-            string file = Host.Edited("placedevice/cabinet.xml", doc => doc.Root.Elements("Terminal").Last().Add(new XElement("ArticleReference", new XAttribute("PartNr", "NR.J"),
-                new[] { "DESIGNATION_FULLPLANT:P1", "ARTICLE_DESCR2:en_US@01Terminal;", "ARTICLE_DESCR3:en_US@05Electrical_Connection_Device;", "ARTICLE_WIDTH:4", "ARTICLE_HEIGHT:50" }
-                    .Select(p => new XElement("P", new XAttribute("name", p.Split(':')[0]), p.Split(':')[1])))));
-            run = Host.Action(file, "PlaceDevice", Host.OnForm<frm_PlaceDevice>(d =>
+            // a terminal with a second part (a 4 wide jumper) gets a placeholder of that part's own width;
+            // terminal 1's part has no width in the part data, and gets the width the user types (6)
+            string file = Host.Edited("placedevice/cabinet.xml", doc =>
             {
-                foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
-                Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
-                Host.Press(d, "btn_Save");
-            }));
-            Assert.Equal(new[] { "PXC.KLM-A 5", "NR.T 6", "NR.T 6", "NR.J 4" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
-                .Select(f => (string)f.Element("ArticleReference").Attribute("PartNr") + " " + ((string)f.Attribute("LogicalSize")).Split(',')[0]));
-
-            // a graphic of terminal 1 that lies on no rail: the strip, unplaced again, keeps its own part
-            Func<string, Action<XDocument>> graphic = location => doc => doc.Root.Elements("Page").First().Add(new XElement("Function", new XAttribute("category", "Function"),
-                new XAttribute("definitionId", "3"), new XAttribute("Name", "=P1-X1:1"), new XAttribute("ManualPlacementType", "SchemaGraphic"), new XAttribute("Location", location), new XAttribute("LogicalSize", "6,10")));
+                doc.Root.Elements("Terminal").Last().Add(new XElement("ArticleReference", new XAttribute("PartNr", "NR.J"),
+                    new[] { "DESIGNATION_FULLPLANT:P1", "ARTICLE_DESCR2:en_US@01Terminal;", "ARTICLE_DESCR3:en_US@05Electrical_Connection_Device;", "ARTICLE_WIDTH:4", "ARTICLE_HEIGHT:50" }
+                        .Select(p => new XElement("P", new XAttribute("name", p.Split(':')[0]), p.Split(':')[1]))));
+                doc.Root.Elements("Terminal").First().Descendants("P").Single(p => (string)p.Attribute("name") == "ARTICLE_WIDTH").Remove();
+            });
             var addAllAndSave = Host.OnForm<frm_PlaceDevice>(d =>
             {
                 foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
                 Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
                 Host.Press(d, "btn_Save");
             });
+            run = Host.Action(file, "PlaceDevice", f =>
+            {
+                if (!(f is frm_InputSize)) return addAllAndSave(f);
+                Host.Find<TextBox>(f, "tb_Width").Text = "6";
+                Host.Find<TextBox>(f, "tb_Heigh").Text = "50";
+                return Host.Click(f, "确认");
+            });
+            Assert.Equal(new[] { "PXC.KLM-A 5", "NR.T 6", "NR.T 6", "NR.J 4" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
+                .Select(f => (string)f.Element("ArticleReference").Attribute("PartNr") + " " + ((string)f.Attribute("LogicalSize")).Split(',')[0]));
+
+            // a graphic of terminal 1 that lies on no rail: the strip, unplaced again, keeps its own part
+            Func<string, Action<XDocument>> graphic = location => doc => doc.Root.Elements("Page").First().Add(new XElement("Function", new XAttribute("category", "Function"),
+                new XAttribute("definitionId", "3"), new XAttribute("Name", "=P1-X1:1"), new XAttribute("ManualPlacementType", "SchemaGraphic"), new XAttribute("Location", location), new XAttribute("LogicalSize", "6,10")));
             run = Host.Action(Host.Edited("placedevice/cabinet.xml", graphic("750,1900")), "PlaceDevice", addAllAndSave);
             Assert.Equal(new[] { "PXC.KLM-A", "NR.T", "NR.T" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
                 .SelectMany(f => f.Elements("ArticleReference")).Select(r => (string)r.Attribute("PartNr")));

@@ -372,14 +372,14 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                             PointD dd = new PointD(0, -1 * placeHeight);
                             // Each placeholder is as wide as its own article, so the strip grows
                             // by the real part widths.
-                            PointD tt = new PointD(T.Part.Properties.ARTICLE_WIDTH.ToDouble(), 0);
+                            PointD tt = new PointD(T.Width, 0);
                             MT.SetLogicalArea(dd, tt);
                             MT.Properties.FUNC_ARTICLEPLACEMENT_ROTATIONANGLE = 0;
                             MT.Location = new PointD(startPoint.X, startPoint.Y + placeHeight / 2);
                         }
                         else
                         {
-                            PointD dd = new PointD(0, -1 * T.Part.Properties.ARTICLE_WIDTH.ToDouble());
+                            PointD dd = new PointD(0, -1 * T.Width);
                             PointD tt = new PointD(placeHeight, 0);
                             MT.SetLogicalArea(dd, tt);
                             MT.Properties.FUNC_ARTICLEPLACEMENT_ROTATIONANGLE = 90;
