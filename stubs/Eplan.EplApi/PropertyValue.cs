@@ -57,6 +57,7 @@ namespace Eplan.EplApi.DataModel
         public static implicit operator PropertyValue(MultiLangString m) => new PropertyValue(m?.GetAsString());
         public static implicit operator string(PropertyValue p) => p?.ToString();
         public static implicit operator int(PropertyValue p) => p.ToInt();
+        public static implicit operator double(PropertyValue p) => p.ToDouble();
         public static implicit operator bool(PropertyValue p) => p.ToBool();
 
         public static bool operator ==(PropertyValue a, PropertyValue b) => (a?.Value ?? "") == (b?.Value ?? "");
