@@ -56,6 +56,11 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(new[] { "PXC.KLM-A 5", "NR.T 6", "NR.T 6", "NR.J 4" }, run.ById("LP").Descendants("Function").Where(f => (string)f.Attribute("category") == "Function")
                 .Select(f => (string)f.Element("ArticleReference").Attribute("PartNr") + " " + ((string)f.Attribute("LogicalSize")).Split(',')[0]));
 
+            // terminals without parts: the strip's own part alone is not offered, and the rest of the cabinet is placed
+            run = Host.Action(Host.Edited("placedevice/cabinet.xml", doc => doc.Root.Elements("Terminal").Elements("ArticleReference").Remove()), "PlaceDevice", addAllAndSave);
+            Assert.Contains("设备放置成功！", run.Messages);
+            Assert.Equal(new[] { "=P1-K1:100,1545", "=P1-K2:120,1545" }, Placed(run));
+
             // a graphic of terminal 1 that lies on no rail: the strip, unplaced again, keeps its own part
             Func<string, Action<XDocument>> graphic = location => doc => doc.Root.Elements("Page").First().Add(new XElement("Function", new XAttribute("category", "Function"),
                 new XAttribute("definitionId", "3"), new XAttribute("Name", "=P1-X1:1"), new XAttribute("ManualPlacementType", "SchemaGraphic"), new XAttribute("Location", location), new XAttribute("LogicalSize", "6,10")));

@@ -564,6 +564,8 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                 group.AddRange(tmpts.ArticleReferences);
             }
             left = group.Where(p => p.BelongsToArticlePlacement == false).ToList();
+            // A strip needs a terminal part to form a TStrip; its own part alone is not offered.
+            if (!left.Any(p => p.ParentObject is Terminal)) return;
             var mf = group[0].CrossReferencedObjectsAll.OfType<Function>().Where(i => i.ManualPlacementType == DocumentTypeManager.DocumentType.SchemaGraphic);
             if (!mf.Any())
             {
