@@ -115,6 +115,7 @@ namespace Eplan.EplAddin.Tests
         [Fact]
         public void LinkTabPlacesSparesNumberedFromTheDialogOnLayoutAndOverview() => Host.KeepSettings(NRYiTuSettings.Default, () =>
         {
+            string[] reread = null;
             var run = Host.Action("placedevice/cabinet.xml", "PlaceDevice", f =>
             {
                 if (f is frm_PlaceSettings)
@@ -137,6 +138,9 @@ namespace Eplan.EplAddin.Tests
                     Host.Find<ListView>(links, "lst_Link").Items[1].Selected = true;   // XB1, XB2 → XB1, spare, XB2, blank
                     Host.Press(links, "btn_InsertSpareLink");
                     Host.Press(links, "btn_PlaceAll");
+                    // read back from the layout just placed: the same two rows
+                    Host.Press(links, "btn_InputFromLayout");
+                    reread = Host.Find<ListView>(links, "lst_Link").Items.Cast<LinkListViewItem>().Select(i => i.IsSpareLink ? "spare" : i.Text.Trim()).ToArray();
                 })(f);
             });
 
@@ -147,6 +151,7 @@ namespace Eplan.EplAddin.Tests
             Assert.Equal(new[] { "=P1-XB1:360,653.4", "=P1-XB2:360,564.6", "=P1-XB3:410,653.4", "=P1-XB4:420,564.6" },
                 OnPage(run, "LP", "VarComp").Where(t => t.Contains("XB")));
             Assert.Equal(new[] { "=P1-XB1:92,252", "=P1-XB2:92,204", "=P1-XB3:52,252", "=P1-XB4:52,204" }, OnPage(run, "OV", "Device"));
+            Assert.Equal(new[] { "XB1", "spare", "XB2", "spare" }, reread);
         });
     
         [Fact]

@@ -277,6 +277,8 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                         // The new function is wrapped as a Link so the spare counts as a placed
                         // device like the others.
                         item.Dev = new Link(new List<ArticleReference>() { func.ArticleReferences[0] }, Panel);
+                        // The piece just placed is where a later reading of the layout finds the link.
+                        item.Dev.RightPlacedLayout = func;
                         PlacedDevices.Add(item.Dev);
                     }
                     else
@@ -287,6 +289,7 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                         // added here. Blank and spare slots add the template width themselves.
                         StartPoint.X += Xoffset;
                         links2.AddRange(item.Dev.Placedfuctions.ToList());
+                        item.Dev.RightPlacedLayout = item.Dev.Placedfuctions.FirstOrDefault();
                         PlacedDevices.Add(item.Dev);
                     }
                 }
