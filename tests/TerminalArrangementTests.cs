@@ -23,7 +23,9 @@ namespace Eplan.EplAddin.Tests
                 var timer = new Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
-                    if (Application.OpenForms.Cast<Form>().Any(o => Host.MessageText(o) != null)) return;
+                    // the form has loaded once its cabinet list is bound (a tick can come inside a
+                    // message box of the form's Load before that box is listed as open)
+                    if (Host.Find<ComboBox>(f, "CB_PanelList").DataSource == null || Application.OpenForms.Cast<Form>().Any(o => Host.MessageText(o) != null)) return;
                     timer.Stop();
                     try { steps(f); } finally { f.Close(); }
                 };
