@@ -13,12 +13,13 @@ namespace Eplan.EplAddin.Tests
         [Fact]
         public void PlaceDeviceSavesTheRailWithTheDevicesAddedToIt()
         {
-            var run = Host.Action("placedevice/cabinet.xml", "PlaceDevice", Host.OnForm<frm_PlaceDevice>(d =>
+            var addAllAndSave = Host.OnForm<frm_PlaceDevice>(d =>
             {
                 foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
                 Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
                 Host.Press(d, "btn_Save");
-            }));
+            });
+            var run = Host.Action("placedevice/cabinet.xml", "PlaceDevice", addAllAndSave);
 
             Assert.Contains("设备放置成功！", run.Messages);
             // K1 (already on the rail) is placed again at the rail's start, K2 and strip X1 follow
@@ -39,12 +40,6 @@ namespace Eplan.EplAddin.Tests
                     new[] { "DESIGNATION_FULLPLANT:P1", "ARTICLE_DESCR2:en_US@01Terminal;", "ARTICLE_DESCR3:en_US@05Electrical_Connection_Device;", "ARTICLE_WIDTH:4", "ARTICLE_HEIGHT:50" }
                         .Select(p => new XElement("P", new XAttribute("name", p.Split(':')[0]), p.Split(':')[1]))));
                 doc.Root.Elements("Terminal").First().Descendants("P").Single(p => (string)p.Attribute("name") == "ARTICLE_WIDTH").Remove();
-            });
-            var addAllAndSave = Host.OnForm<frm_PlaceDevice>(d =>
-            {
-                foreach (ListViewItem i in Host.Find<ListView>(d, "lst_NotPlacedDevices").Items) i.Selected = true;
-                Host.All(d).OfType<RailControlList>().Single().btn_Add.PerformClick();
-                Host.Press(d, "btn_Save");
             });
             run = Host.Action(file, "PlaceDevice", f =>
             {

@@ -370,8 +370,8 @@ namespace Eplan.EplAddin.Addin1.PlaceDevice
                         if (railDirection == RailDirection.horizontal)
                         {
                             PointD dd = new PointD(0, -1 * placeHeight);
-                            // Each placeholder is as wide as its own article, so the strip grows
-                            // by the real part widths.
+                            // Each placeholder is as wide as its own part (from the part data, or
+                            // typed or borrowed), so the strip grows by the real part widths.
                             PointD tt = new PointD(T.Width, 0);
                             MT.SetLogicalArea(dd, tt);
                             MT.Properties.FUNC_ARTICLEPLACEMENT_ROTATIONANGLE = 0;
